@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AndroidNative : MonoBehaviour
+{
+
+    public AndroidNative()
+    {
+    }
+
+    public void CallFromAndorid(string message)
+    {
+        Debug.Log(message);
+    }
+}

@@ -71,7 +71,7 @@ public class MissionCellManager : MonoBehaviour {
 		
 		_updateRewardLevel = updateRewardLevel;
 
-		if(LanguageManager.getInstance().languageType == LanguageManager.LanguageType.KR)
+		if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN)
 		{
 			videoText.GetComponent<UISprite>().spriteName = "ui_mission_button_video_kr";
 			videoTextOff.GetComponent<UISprite>().spriteName = "ui_mission_button_video_kr_off";
@@ -125,7 +125,7 @@ public class MissionCellManager : MonoBehaviour {
 		GameData.MISSION_TYPE missionType = missionInfo.missionType;
 		string missionString = string.Empty;
 
-		if (missionType == GameData.MISSION_TYPE.CHARACTER_BEST) 
+		if (missionType == GameData.MISSION_TYPE.TRAIN_BEST) 
 		{
 			GameData.TRAIN_ID trainID = (GameData.TRAIN_ID)Convert.ToInt32 (missionInfo.condition);
 			icon.spriteName = "ui_character_icon_" + trainID.ToString ();

@@ -12,7 +12,7 @@ public class MemoryPoolObject : MonoBehaviour {
 		gameObject.SetActive (false);
 	}
 
-	public void setUse(bool isUse) {
+	public void setUse(bool isUse = true) {
 		_isUse = isUse;
 		if (isUse == true) {
 			gameObject.SetActive(true);

@@ -21,7 +21,7 @@ public class AttendCellManager : MonoBehaviour {
 
         dateLabel.text = (index + 1) + "";
 
-        if (type == AttendPopupManager.AttendRewardType.COIN)
+        if (type == AttendPopupManager.AttendRewardType.GOLD)
         {
             rewardIcon.SetActive(true);
             rewardIcon.GetComponent<UISprite>().spriteName = "ui_gameover_video_coin";

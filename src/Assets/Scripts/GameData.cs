@@ -3552,7 +3552,7 @@ public class GameData : Singleton<GameData>
         updateMapData(mapID, true, null, null, null, null, isUpdateSaveData);
     }
 
-    public void updateMapData(MAP_ID mapID, bool? isGet, bool? isActive, int? exp, int? best, int? total, bool isUpdateSaveData = true)
+    public void updateMapData(MAP_ID mapID, bool? isGet, bool? isActive, int? exp, int? best = null, int? total = null, bool isUpdateSaveData = true)
     {
         JsonData mapDataJson = new JsonData();
 
@@ -3590,7 +3590,7 @@ public class GameData : Singleton<GameData>
         }
     }
 
-    public void updateTrainData(TRAIN_ID trainID, bool? isGet, int? exp, bool? isActive, int? selectedSeqeunce, int? bestScore, bool isUpdateSaveData = true)
+    public void updateTrainData(TRAIN_ID trainID, bool? isGet, int? exp, bool? isActive, int? selectedSeqeunce, int? bestScore = null, bool isUpdateSaveData = true)
     {
         JsonData trainDataJson = new JsonData();
 

@@ -321,7 +321,7 @@ public class SaveData  {
         {
             if ((GameData.getInstance().onOffDic.ContainsKey(onOffID) == false))
             {
-                if (onOffID == GameData.ONOFF_ID.IS_AUTO || onOffID == GameData.ONOFF_ID.IS_ON_SOUND)
+                if (onOffID == GameData.ONOFF_ID.IS_ON_BGM || onOffID == GameData.ONOFF_ID.IS_ON_SOUND)
                 {
                     GameData.getInstance().onOffDic[onOffID] = true;
                 }

@@ -495,7 +495,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 	}
 
 	public GameObject getSpriteCollection(GameData.SPRITE_COLLECTION collection){
-		if (collection == GameData.SPRITE_COLLECTION.CHARACTER1) {
+		if (collection == GameData.SPRITE_COLLECTION.CHARACTER) {
 			return characterSpriteCollection;
 		} else if (collection == GameData.SPRITE_COLLECTION.CHARACTER2) {
 			return characterSpriteCollection2;
@@ -913,7 +913,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 	public void updateMainTitle()
 	{
 		string fileName = string.Empty;
-		if (LanguageManager.getInstance ().languageType == GameData.LANGUAGE_TYPE.KO) {
+		if (LanguageManager.getInstance ().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN) {
 			fileName = "ui_main_title";
 		} else {
 			fileName = "ui_main_title_en";
@@ -978,7 +978,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 
 	private bool _isActiveTutorialPopup()
 	{
-		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.SINGLE 
+		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.NORMAL 
 			&& GameData.getInstance().playData.tutorialCount <= 3) {
 			return true;		
 		}
@@ -987,7 +987,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 
 	private bool _isActiveButtonTutorialPopup()
 	{
-		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.SINGLE 
+		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.NORMAL 
 		    && GameData.getInstance().playData.tutorialButtonCount <= 3) {
 			return true;		
 		}
@@ -1105,7 +1105,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 
 		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.REALTIME) {
 			gameTopSinglePanel.SetActive( false );
-			if(GameData.getInstance ().pvpType == GameData.PVP_TYPE.REAL_TIME){
+			if(GameData.getInstance ().pvpType == GameData.PVP_TYPE.REALTIME){
 				gameTopPvpPanel.SetActive( false );
 				gameTopRealtimePvpPanel.SetActive( true );
 				gameTopRealtimePvpPanel.GetComponent<PvpRealtimeGameUIManager>().initPvpRealtimeGameUI();
@@ -1297,7 +1297,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 		gameTopStage.SetActive (false);
 		speedPanel.SetActive (false);
 
-		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.SINGLE &&
+		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.NORMAL &&
 		    GameData.getInstance ().selectedMap != GameData.MAP_ID.bonus) {
 			int maxGear = GameData.getInstance().trainInfoDic[GameData.getInstance().selectedTrain.ToString()].maxGear;
 			if(maxGear >= 2){
@@ -1348,7 +1348,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 
 
 			}else{
-				if(GameData.getInstance ().pvpType == GameData.PVP_TYPE.REAL_TIME){
+				if(GameData.getInstance ().pvpType == GameData.PVP_TYPE.REALTIME){
 					moveSpeed = PVP_START_MOVE_SPEED;
 				}else{
 					moveSpeed = GPGSManager.getInstance().pvpData.stageSpeed;
@@ -1938,7 +1938,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 				_isActiveMainBestText = true;
 			}
 		}
-		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.REALTIME && GameData.getInstance ().pvpType == GameData.PVP_TYPE.REAL_TIME) {
+		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.REALTIME && GameData.getInstance ().pvpType == GameData.PVP_TYPE.REALTIME) {
 
 			GPGSManager.getInstance().playerInfo.score = getScore();
 			getRealtimePvpTopUI().GetComponent<PvpRealtimeGameUIManager>().updatePlayerScoreLabel();
@@ -2868,7 +2868,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 		
 		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.STAGE || GameData.getInstance ().selectedMode == GameData.MODE_ID.REALTIME) {
 			if (GameData.getInstance ().selectedMode == GameData.MODE_ID.REALTIME) {
-				if(GameData.getInstance ().pvpType == GameData.PVP_TYPE.REAL_TIME){
+				if(GameData.getInstance ().pvpType == GameData.PVP_TYPE.REALTIME){
 
 				}else if(!_isStageClear && _blockList [_heroIndex].isStageComplete){
 					if(GPGSManager.getInstance().enemyInfo.isFirst){
@@ -2934,10 +2934,10 @@ public class MainGame : MonoBehaviour , IMainGame {
 		
 
 		if( _isStartCamera ){
-			if(GameData.getInstance().selectedMode == GameData.MODE_ID.SINGLE){
+			if(GameData.getInstance().selectedMode == GameData.MODE_ID.NORMAL){
 				_upSpeed();
 			}else if(GameData.getInstance().selectedMode == GameData.MODE_ID.REALTIME){
-				if(GameData.getInstance().pvpType == GameData.PVP_TYPE.REAL_TIME){
+				if(GameData.getInstance().pvpType == GameData.PVP_TYPE.REALTIME){
 					_upPvpSpeed();
 				}else{
 					if( GPGSManager.getInstance().enemyInfo.isDrop  ){
@@ -2951,7 +2951,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 			
 			_scoreData.score ++;
 
-			if (GameData.getInstance ().selectedMode == GameData.MODE_ID.REALTIME && GameData.getInstance ().pvpType == GameData.PVP_TYPE.REAL_TIME) {
+			if (GameData.getInstance ().selectedMode == GameData.MODE_ID.REALTIME && GameData.getInstance ().pvpType == GameData.PVP_TYPE.REALTIME) {
 				if( !_isRunDropAction && 
 				    GPGSManager.getInstance().enemyInfo.isDrop && 
 				    GPGSManager.getInstance().playerInfo.score > GPGSManager.getInstance().enemyInfo.score ){
@@ -3022,7 +3022,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 			_scoreData.score --;
 		} else {
 
-			if(!_dashInfo.isOn && GameData.getInstance().selectedMode == GameData.MODE_ID.SINGLE ){
+			if(!_dashInfo.isOn && GameData.getInstance().selectedMode == GameData.MODE_ID.NORMAL ){
 				if(_scoreData.score <= 50){
 					_playTurnPointAnimation();
 				}else{
@@ -3214,7 +3214,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 		
 
 		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.REALTIME) {
-			if(GameData.getInstance ().pvpType == GameData.PVP_TYPE.REAL_TIME){
+			if(GameData.getInstance ().pvpType == GameData.PVP_TYPE.REALTIME){
 				
 			}else{
 				bool isResult = false;
@@ -4187,7 +4187,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 
 	private float _getMoveTime()
 	{
-		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.SINGLE) {
+		if (GameData.getInstance ().selectedMode == GameData.MODE_ID.NORMAL) {
 			if (_gearSpeed < _moveTime) {
 				return _gearSpeed;
 			}else{

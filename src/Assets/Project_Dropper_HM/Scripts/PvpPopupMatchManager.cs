@@ -36,15 +36,15 @@ public class PvpPopupMatchManager : MonoBehaviour {
         playerWinLabel.text = GameData.getInstance().playData.pvpWinCount.ToString();
 
         // 상단 타이틀 변경.
-        if(GameData.getInstance().pvpType == GameData.PVP_TYPE.realTime) {
-            if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.kr) {
+        if(GameData.getInstance().pvpType == GameData.PVP_TYPE.REALTIME) {
+            if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN) {
                 matchTitle.spriteName = "ui_pvp_match_text_realtime_kr";
             } else {
                 matchTitle.spriteName = "ui_pvp_match_text_realtime_en";
             }
         } else {
             GPGSManager.PVP_LEVEL pvpLevel = GPGSManager.getInstance().pvpData.pvpLevel;
-            if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.kr) {
+            if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN) {
                 if(pvpLevel == GPGSManager.PVP_LEVEL.EASY) {
                     matchTitle.spriteName = "ui_pvp_match_text_beginner_kr";
                 } else if(pvpLevel == GPGSManager.PVP_LEVEL.NORMAL) {
@@ -88,7 +88,7 @@ public class PvpPopupMatchManager : MonoBehaviour {
             matchTitle.transform.localPosition = new Vector3(0f, 53f, 0f);
             worldMatchPanel.transform.localPosition = new Vector3(0f, -3f, 0f);
 
-            if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.kr) {
+            if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN) {
                 matchTitle.spriteName = "ui_pvp_match_text_match_kr";
             } else {
                 matchTitle.spriteName = "ui_pvp_match_text_match_en";
@@ -113,7 +113,7 @@ public class PvpPopupMatchManager : MonoBehaviour {
         int enemyTierLevel = GPGSManager.getInstance().getPvpTierLevel(GPGSManager.getInstance().enemyInfo.winCount);
         enemyTier.GetComponent<UISprite>().spriteName = "ui_pvp_level" + enemyTierLevel.ToString();
 
-        if (LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.kr) {
+        if (LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN) {
             descriptionLabel.text = "상대방 입장중...";
         } else {
             descriptionLabel.text = string.Empty;

@@ -56,7 +56,7 @@ public class PvpPopupWorldManager : MonoBehaviour {
         hardButton.SetActive(false);
         realtimeButton.SetActive(false);
 
-        if (LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.kr) {
+        if (LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN) {
             easyButtonText.spriteName = "ui_pvp_button_text_beginner_kr";
             normalButtonText.spriteName = "ui_pvp_button_text_middle_kr";
             hardButtonText.spriteName = "ui_pvp_button_text_higher_kr";
@@ -71,7 +71,7 @@ public class PvpPopupWorldManager : MonoBehaviour {
         int tierLevel = GPGSManager.getInstance().getPvpTierLevel(GameData.getInstance().playData.pvpWinCount);
         iconTier.spriteName = "ui_pvp_level" + tierLevel.ToString();
 
-        if(GameData.getInstance().pvpType == GameData.PVP_TYPE.realTime) {
+        if(GameData.getInstance().pvpType == GameData.PVP_TYPE.REALTIME) {
             realtimeButton.SetActive(true);
         } else {
             if (bestScore >= 700) {

@@ -18,7 +18,7 @@ public class EmoticonManager : MonoBehaviour
 		this.gameObject.transform.localScale = new Vector3(0.0f,0.0f,0.0f);
 	}
 
-	public void showAnimation( GameData.TRAIN_ID trainID, GameData.EMOTICON_TYPE emoticonType, System.Action completeEmoticonAction )
+	public void showAnimation( GameData.TRAIN_ID trainID, GameData.EMOTICON_TYPE emoticonType, System.Action completeEmoticonAction = null )
 	{
 		string emoticonFileName = "ui_pvp_talk_" + trainID.ToString() + "_" + emoticonType.ToString();
 

@@ -64,7 +64,7 @@ public class ContinueManager : MonoBehaviour
 		_showResult = showResult;
 
 		//언어별 처리
-		if(LanguageManager.getInstance().languageType == LanguageManager.LanguageType.kr)
+		if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN)
 			videoText.GetComponent<UISprite>().spriteName = "ui_continue_video_kr";
 		else
 			videoText.GetComponent<UISprite>().spriteName = "ui_continue_video_en";

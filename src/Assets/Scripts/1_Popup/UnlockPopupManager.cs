@@ -98,7 +98,7 @@ public class UnlockPopupManager : MonoBehaviour
             string description = string.Empty;
             GameData.TrainInfo trainInfo = GameData.getInstance().trainInfoDic[trainID.Value.ToString()];
 
-            if (trainInfo.missionType == GameData.CHARACTER_MISSION.MISSION_BEST)
+            if (trainInfo.missionType == GameData.CHARACTER_MISSION.BEST)
             {
                 description = LanguageManager.getInstance().getMissionBest(trainInfo.condition);
             }
@@ -140,7 +140,7 @@ public class UnlockPopupManager : MonoBehaviour
 
             string description = string.Empty;
             GameData.MapInfo mapInfo = GameData.getInstance().mapInfoDic[mapID.Value.ToString()];
-            if (mapInfo.missionType == GameData.MAP_MISSION.MISSION_TOTAL)
+            if (mapInfo.missionType == GameData.MAP_MISSION.TOTAL)
             {
                 description = LanguageManager.getInstance().getMissionMapTotal(mapID.Value, mapInfo.maxExp);
             }

@@ -252,7 +252,7 @@ public class MapSelectManager : MonoBehaviour
         
         bool isMapConditionComplete = false;
         
-        if(mapInfo.missionType == GameData.MAP_MISSION.EXP && GameData.getInstance().playData.totalScore >= mapInfo.maxExp) {
+        if(mapInfo.missionType == GameData.MAP_MISSION.TOTAL && GameData.getInstance().playData.totalScore >= mapInfo.maxExp) {
                 isMapConditionComplete = true;
         } else if(mapInfo.missionType == GameData.MAP_MISSION.COIN || 
                     mapInfo.missionType == GameData.MAP_MISSION.ATTEND) {

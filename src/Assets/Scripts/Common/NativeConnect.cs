@@ -88,7 +88,7 @@ public class NativeConnect : MonoBehaviour {
 
     void _checkVerification (string resultData) {
         if (_isRegisterVerificationHandler == false) {
-            Singleton<RequestServer>.Instance.OnHttpRequestVerification += HandleOnHttpRequest;
+            RequestServer.getInstance().OnHttpRequestVerification += HandleOnHttpRequest;
             _isRegisterVerificationHandler = true;
         }
 
@@ -97,15 +97,15 @@ public class NativeConnect : MonoBehaviour {
         int inappID = System.Convert.ToInt32(jd["itemIndex"].ToString()); 
         string receipt1 = jd["receipt1"].ToString();
         string receipt2 = jd["receipt2"].ToString();
-        int requestID = Singleton<RequestServer>.Instance.requestInappReceipt(inappID, receipt1, receipt2);
+        int requestID = RequestServer.getInstance().requestInappReceipt(inappID, receipt1, receipt2);
         StartCoroutine(checkConnectTime(8f, requestID));
     }
 
     void _stopVerification (int requestID) {
         Debug.Log("PROMO CODE STOP VERIFICATION");
-        int stopRequestID = Singleton<RequestServer>.Instance.verificationRequestID - 1;
-        if (Singleton<RequestServer>.Instance.isProvideDic.ContainsKey(stopRequestID)) {
-            if (Singleton<RequestServer>.Instance.isProvideDic[stopRequestID] == true) {
+        int stopRequestID = RequestServer.getInstance().verificationRequestID - 1;
+        if (RequestServer.getInstance().isProvideDic.ContainsKey(stopRequestID)) {
+            if (RequestServer.getInstance().isProvideDic[stopRequestID] == true) {
                 return;
             }
         }
@@ -170,11 +170,11 @@ public class NativeConnect : MonoBehaviour {
     }
 
     void _provideItem (int requestID, GameData.INAPP_ID itemID) {
-        if (Singleton<RequestServer>.Instance.isProvideDic.ContainsKey(requestID)) {            
-            if (Singleton<RequestServer>.Instance.isProvideDic[requestID] == true) {
+        if (RequestServer.getInstance().isProvideDic.ContainsKey(requestID)) {            
+            if (RequestServer.getInstance().isProvideDic[requestID] == true) {
                 return;
             }
-            Singleton<RequestServer>.Instance.isProvideDic[requestID] = true;
+            RequestServer.getInstance().isProvideDic[requestID] = true;
         }
         
         Debug.Log("PROMO CODE INAPP PROVIDE ITEM = " + itemID);
@@ -187,7 +187,7 @@ public class NativeConnect : MonoBehaviour {
         GameData.getInstance().getMainGame().hideConnectPanel();
 
         if (resData == string.Empty) {
-            Singleton<RequestServer>.Instance.isProvideDic[id] = true;
+            RequestServer.getInstance().isProvideDic[id] = true;
             PluginManager.getInstance().showMessageBox(LanguageManager.getInstance().getTranslateMessage(GameData.TRANSLATE_MESSAGE_TYPE.PURCHASE_FAILED));
             return;
         }
@@ -197,7 +197,7 @@ public class NativeConnect : MonoBehaviour {
         int error = System.Convert.ToInt32(jd["error"].ToString());
 
         if (error != -1) {
-            Singleton<RequestServer>.Instance.isProvideDic[id] = true;
+            RequestServer.getInstance().isProvideDic[id] = true;
             PluginManager.getInstance().showMessageBox(LanguageManager.getInstance().getTranslateMessage(GameData.TRANSLATE_MESSAGE_TYPE.PURCHASE_FAILED));
             return;
         }

@@ -101,19 +101,19 @@ public class ResultMissionPopupManager : MonoBehaviour {
 					GameData.getInstance().updateMapData(nextMapID, true, isComplete, restExp);
 
 					// 업적 달성 조건
-					if(mapID >= GameData.MAP_ID.london2) {
+					if(mapID >= GameData.MAP_ID.cemetery) {
 						AchievementManager.getInstance().setAchievement(GameData.ACHIEVEMENT_TYPE.ACHIEVEMENT_12);
 					}
 
-					if(mapID >= GameData.MAP_ID.han) {
+					if(mapID >= GameData.MAP_ID.space) {
 						AchievementManager.getInstance().setAchievement(GameData.ACHIEVEMENT_TYPE.ACHIEVEMENT_13);
 					}
 
-					if(mapID >= GameData.MAP_ID.jeju) {
+					if(mapID >= GameData.MAP_ID.lava) {
 						AchievementManager.getInstance().setAchievement(GameData.ACHIEVEMENT_TYPE.ACHIEVEMENT_14);
 					}
 
-					if(mapID >= GameData.MAP_ID.singapore) {
+					if(mapID >= GameData.MAP_ID.seabed) {
 						AchievementManager.getInstance().setAchievement(GameData.ACHIEVEMENT_TYPE.ACHIEVEMENT_15);
 					}
 

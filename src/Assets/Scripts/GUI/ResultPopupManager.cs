@@ -104,7 +104,7 @@ public class ResultPopupManager : MonoBehaviour {
 	void _showUnlockPopup() {
 		if(GameData.getInstance().unlockPopupInfoList.Count > 0) {
 			GameData.UnlockPopupInfo popupInfo = GameData.getInstance().unlockPopupInfoList[0];
-			if(popupInfo.type == GameData.UNLOCK_POPUP_TYPE.TRAIN) {
+			if(popupInfo.type == GameData.UNLOCK_POPUP_TYPE.CHARACTER) {
 				GameData.getInstance().getMainGame().showUnlockPopup(GameData.UNLOCK_TYPE.TRAIN, (GameData.TRAIN_ID)System.Enum.Parse(typeof(GameData.TRAIN_ID), popupInfo.contentsID), null, null, _showUnlockPopup);
 			}
 			else if(popupInfo.type == GameData.UNLOCK_POPUP_TYPE.TAIL) {

@@ -123,7 +123,7 @@ public class ResultScorePopupManager : MonoBehaviour {
 
 				SaveData.getInstance().setData(SaveData.SAVE_DATA.STAGE_MODE_LEVEL, SaveData.getInstance().getDictionaryToString(GameData.getInstance().stageModeLevelDic));
 
-				if(GameData.getInstance().playData.selectedStageLevel < GameData.MODE_STAGE_ID.STAGE_6_10) {
+				if(GameData.getInstance().playData.selectedStageLevel < GameData.MODE_STAGE_ID.STAGE_MAX) {
 					GameData.getInstance().playData.selectedStageLevel++;
 
 					// 최고 기록이 경신되었을 때

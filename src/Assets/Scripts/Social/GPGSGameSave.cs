@@ -100,7 +100,7 @@ public class GPGSGameSave : MonoBehaviour {
 
 			string errorDescription = string.Empty;
 
-			if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KO) {
+			if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN) {
 
 				errorDescription = "저장 중 에러가 발생했습니다. ";
 			} else {

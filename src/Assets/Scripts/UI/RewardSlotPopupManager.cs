@@ -39,7 +39,7 @@ public class RewardSlotPopupManager : MonoBehaviour
 	{
 		_completeCloseSlotPopup = completeCloseSlotPopup;
 
-		if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KR)
+		if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN)
 		{
 			title.GetComponent<UISprite>().spriteName = "ui_slot_video_title_kr";
 			videoButton.GetComponent<UISprite>().spriteName = "ui_slot_button_kr";

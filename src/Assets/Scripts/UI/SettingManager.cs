@@ -111,11 +111,11 @@ public class SettingManager : MonoBehaviour
 		{
 			if(_isRegisterCouponHandler == false)
 			{
-				Singleton<RequestServer>.Instance.OnHttpRequestCoupon += OnHttpRequestSendCouponData;
+				RequestServer.getInstance().OnHttpRequestCoupon += OnHttpRequestSendCouponData;
 				_isRegisterCouponHandler = true;
 			}
 
-			Singleton<RequestServer>.Instance.requestCoupon(_inputText);
+			RequestServer.getInstance().requestCoupon(_inputText);
 			GameData.getInstance().getMainGame().showConnectPanel("connect");
 			GameObject.Find("Camera").GetComponent<UICamera>().useTouch = false;
 		}

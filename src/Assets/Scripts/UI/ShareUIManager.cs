@@ -20,7 +20,7 @@ public class ShareUIManager : MonoBehaviour
 			scoreLabel.transform.localPosition = new Vector3(245, 457, 0f);
 		}
 
-		if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KR)
+		if(LanguageManager.getInstance().languageType == LanguageManager.LANGUAGE_TYPE.KOREAN)
 		{
 			title.spriteName = "ui_share_title_kr";
 		}

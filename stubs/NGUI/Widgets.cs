@@ -1,0 +1,61 @@
+// Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UITexture, UIGrid, UIScrollView,
+// UIProgressBar, UICamera): written from the game's calls. Widgets hold their state (text, colour,
+// sprite name, fill); a label's new text is handed to StandIn.Engine.onText, which the host prints.
+using UnityEngine;
+using StandIn;
+
+public class UIWidget : MonoBehaviour
+{
+	public Color color = Color.white;
+	public int width = 100;
+	public int height = 100;
+	public float alpha { get { return color.a; } set { color.a = value; } }
+}
+
+public class UILabel : UIWidget
+{
+	[SerializeField] private string _text = "";
+	public string text
+	{
+		get { return _text; }
+		set
+		{
+			string shown = value ?? "";
+			if (_text == shown) return;
+			_text = shown;
+			Engine.onText(this, shown);
+		}
+	}
+}
+
+public class UISprite : UIWidget
+{
+	public string spriteName = "";
+	public float fillAmount = 1f;
+	public void MakePixelPerfect() { }
+}
+
+public class UITexture : UIWidget
+{
+	public Texture2D mainTexture;
+}
+
+public class UIGrid : MonoBehaviour
+{
+	public void Reposition() { }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+	public void ResetPosition() { }
+}
+
+public class UIProgressBar : MonoBehaviour
+{
+	public float value;
+}
+
+public class UICamera : MonoBehaviour
+{
+	public bool useTouch = true;
+}

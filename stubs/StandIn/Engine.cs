@@ -1,0 +1,214 @@
+// Part of the Unity stand-in: the player loop. Not a Unity type: the host (and a test) calls
+// Engine.step to run one frame, and sets the hooks through which what a player would see is printed.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace StandIn
+{
+	public static class Engine
+	{
+		private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
+		private static readonly List<KeyValuePair<MonoBehaviour, string>> _invokes = new List<KeyValuePair<MonoBehaviour, string>>();
+		private static readonly List<float> _invokeTimes = new List<float>();
+		private static readonly Dictionary<Coroutine, float> _resumeAt = new Dictionary<Coroutine, float>();
+		private static readonly List<string[]> _messages = new List<string[]>();
+
+		// Exceptions thrown by the game's code inside a message, a coroutine or an Invoke: the engine
+		// logs them and goes on, as Unity does.
+		public static readonly List<Exception> errors = new List<Exception>();
+		public static Action<Exception> onError = e => Console.Error.WriteLine("Exception: " + e);
+		// Debug.Log and its kin.
+		public static Action<string> onLog = text => { };
+		// A GameObject shown or hidden with SetActive.
+		public static Action<GameObject, bool> onShown = (go, shown) => { };
+		// A widget whose text the player sees changed (NGUI's UILabel).
+		public static Action<Component, string> onText = (c, text) => { };
+		// A call the game makes to the device (the Android stand-in).
+		public static Action<string> onDevice = text => { };
+		// Application.Quit.
+		public static bool quitRequested;
+		public static Action onQuit = () => { };
+
+		// Runs one frame of the given length: Start, Update, Invoke timers, coroutines, then destroys.
+		public static void step(float deltaTime)
+		{
+			Time.deltaTime = deltaTime;
+			Time.time += deltaTime;
+			Time.frameCount++;
+			foreach (string[] m in _messages.ToArray()) {
+				_messages.Remove(m);
+				GameObject target = GameObject.Find(m[0]);
+				if (target != null) target.SendMessage(m[1], m[2]);
+			}
+			foreach (MonoBehaviour mb in Scene.behaviours.ToArray()) {
+				if (!mb.destroyed && !mb.started && mb.isActiveAndEnabled) {
+					mb.started = true;
+					Scene.send(mb, "Start");
+				}
+			}
+			foreach (MonoBehaviour mb in Scene.behaviours.ToArray()) {
+				if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Scene.send(mb, "Update");
+			}
+			for (int i = 0; i < _invokes.Count; i++) {
+				if (_invokeTimes[i] > Time.time) continue;
+				KeyValuePair<MonoBehaviour, string> due = _invokes[i];
+				_invokes.RemoveAt(i);
+				_invokeTimes.RemoveAt(i);
+				i--;
+				if (!due.Key.destroyed) Scene.send(due.Key, due.Value);
+			}
+			resumeCoroutines(false);
+			resumeCoroutines(true);
+			Scene.destroyQueued();
+			Input.endFrame();
+		}
+
+		// Runs frames of 1/60 s for the given time.
+		public static void run(float seconds)
+		{
+			for (float t = 0; t < seconds - 0.0001f; t += 1f / 60f) step(1f / 60f);
+		}
+
+		// Empties the scene and the clock, as a new start of the game does (tests call it between cases).
+		public static void reset()
+		{
+			foreach (GameObject go in Scene.objects.ToArray()) {
+				if (go.transform.parent == null) Scene.destroyNow(go);
+			}
+			Scene.objects.Clear();
+			Scene.behaviours.Clear();
+			Scene.destroyQueue.Clear();
+			_coroutines.Clear();
+			_resumeAt.Clear();
+			_invokes.Clear();
+			_invokeTimes.Clear();
+			_messages.Clear();
+			errors.Clear();
+			Time.time = 0;
+			Time.frameCount = 0;
+			quitRequested = false;
+			Input.endFrame();
+			PlayerPrefs.reload();
+		}
+
+		internal static object call(object target, MethodInfo m, params object[] args)
+		{
+			try {
+				return m.Invoke(target, args);
+			} catch (TargetInvocationException e) {
+				error(e.InnerException);
+				return null;
+			}
+		}
+
+		internal static void error(Exception e)
+		{
+			errors.Add(e);
+			onError(e);
+		}
+
+		// UnitySendMessage: what the device answers reaches the named object on the next frame.
+		public static void sendMessage(string objectName, string methodName, string value)
+		{
+			_messages.Add(new[] { objectName, methodName, value });
+		}
+
+		internal static void shown(GameObject go, bool value) { onShown(go, value); }
+
+		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			Coroutine c = new Coroutine();
+			c.owner = owner;
+			c.routine = routine;
+			c.methodName = methodName;
+			if (routine == null) { c.done = true; return c; }
+			c.stack.Push(routine);
+			_coroutines.Add(c);
+			advance(c);
+			return c;
+		}
+
+		internal static void stopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+		{
+			foreach (Coroutine c in _coroutines.ToArray()) {
+				if (c.owner == (object)owner && which(c)) stop(c);
+			}
+		}
+
+		private static void stop(Coroutine c)
+		{
+			c.done = true;
+			_coroutines.Remove(c);
+			_resumeAt.Remove(c);
+		}
+
+		private static void resumeCoroutines(bool endOfFrame)
+		{
+			foreach (Coroutine c in _coroutines.ToArray()) {
+				if (c.done || (c.waitingFor is WaitForEndOfFrame) != endOfFrame) continue;
+				if (c.owner.destroyed) { stop(c); continue; }
+				if (ready(c)) advance(c);
+			}
+		}
+
+		private static bool ready(Coroutine c)
+		{
+			object w = c.waitingFor;
+			if (w is WaitForSeconds) return Time.time >= _resumeAt[c] - 0.00001f;
+			if (w is WWW) return ((WWW)w).isDone;
+			if (w is Coroutine) return ((Coroutine)w).done;
+			return true;
+		}
+
+		private static void advance(Coroutine c)
+		{
+			while (true) {
+				IEnumerator top = c.stack.Peek();
+				bool moved;
+				try {
+					moved = top.MoveNext();
+				} catch (Exception e) {
+					error(e);
+					stop(c);
+					return;
+				}
+				if (c.done) return;
+				if (!moved) {
+					c.stack.Pop();
+					if (c.stack.Count == 0) { stop(c); return; }
+					continue;
+				}
+				object y = top.Current;
+				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
+				c.waitingFor = y;
+				if (y is WaitForSeconds) _resumeAt[c] = Time.time + ((WaitForSeconds)y).seconds;
+				return;
+			}
+		}
+
+		internal static void invoke(MonoBehaviour owner, string methodName, float time)
+		{
+			_invokes.Add(new KeyValuePair<MonoBehaviour, string>(owner, methodName));
+			_invokeTimes.Add(Time.time + time);
+		}
+
+		internal static void cancelInvoke(MonoBehaviour owner, string methodName)
+		{
+			for (int i = _invokes.Count - 1; i >= 0; i--) {
+				if (_invokes[i].Key == (object)owner && (methodName == null || _invokes[i].Value == methodName)) {
+					_invokes.RemoveAt(i);
+					_invokeTimes.RemoveAt(i);
+				}
+			}
+		}
+
+		internal static bool isInvoking(MonoBehaviour owner, string methodName)
+		{
+			return _invokes.Exists(i => i.Key == (object)owner && i.Value == methodName);
+		}
+	}
+}

@@ -1,0 +1,38 @@
+// Part of the Unity stand-in: the blank scene. The game's scene is not written, so when a behaviour is
+// added, each of its inspector fields of a GameObject or component type that is still null gets a blank
+// object named after the field (a component-typed field: a blank object holding that component). On such
+// an object GetComponent adds the component asked for when it is missing. A field named as a prefab
+// (…Prefab, …Prafab) gets a blank template outside the scene, that only its clones bring in.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace StandIn
+{
+	internal static class Placeholders
+	{
+		internal static void fill(MonoBehaviour mb)
+		{
+			foreach (FieldInfo f in Scene.inspectorFields(mb.GetType())) {
+				Type type = f.FieldType;
+				bool isObject = type == typeof(GameObject);
+				bool isComponent = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract;
+				if (!isObject && !isComponent) continue;
+				if (f.GetValue(mb) is UnityEngine.Object && (UnityEngine.Object)f.GetValue(mb)) continue;
+				f.SetValue(mb, blank(f.Name, type, mb.gameObject));
+			}
+		}
+
+		private static object blank(string name, Type type, GameObject owner)
+		{
+			GameObject go = new GameObject(name);
+			go.placeholder = true;
+			string lower = name.ToLowerInvariant();
+			if (lower.Contains("prefab") || lower.Contains("prafab")) go.asset = true;
+			else go.transform.parent = owner.transform;
+			if (type == typeof(GameObject)) return go;
+			if (type == typeof(Transform)) return go.transform;
+			return go.AddComponent(type);
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using StandIn;
+using Xunit;
+
+public class SaveDataTests : GameTest
+{
+	[Fact]
+	public void firstStartOwnsLocomotiveAndGrasslandAndCoinsSurviveReload()
+	{
+		GameData game = GameData.getInstance();
+		SaveData.getInstance().initSaveData();
+
+		Assert.Equal(100, game.playData.coinCount);
+		Assert.Equal(GameData.TRAIN_ID.locomotive, game.selectedTrain);
+		Assert.Equal(GameData.MAP_ID.grassland, game.selectedMap);
+		Assert.True(game.getTrainData(GameData.TRAIN_ID.locomotive).isGet);
+		Assert.True(game.getMapData(GameData.MAP_ID.grassland).isGet);
+
+		game.playData.coinCount = 750;
+		SaveData.getInstance().setData(SaveData.SAVE_DATA.COIN_COUNT, game.playData.coinCount.ToString());
+		SaveData.getInstance().updateSaveData();
+
+		Engine.reset();
+		game.playData.coinCount = 0;
+		SaveData.getInstance().initSaveData();
+		Assert.Equal(750, game.playData.coinCount);
+	}
+}

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using StandIn;
+using UnityEngine;
 using Xunit;
 
 // The engine and the game's singletons are static, so the tests run one at a time.
@@ -16,7 +18,40 @@ public abstract class GameTest : IDisposable
 		dataPath = Path.Combine(Path.GetTempPath(), "infinite-train-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("INFINITE_TRAIN_DATA", dataPath);
+		restart();
+	}
+
+	// What quitting and starting the game again does: an empty scene, and the game's plain singletons
+	// as a new process has them; the saved data stays.
+	protected static void restart()
+	{
 		Engine.reset();
+		renew(typeof(GameData), "_gameData", new GameData());
+		renew(typeof(SaveData), "_saveData", null);
+		renew(typeof(ObjectPoolManager), "_objectPoolManager", null);
+	}
+
+	private static void renew(Type type, string field, object value)
+	{
+		type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+	}
+
+	// The game as the host starts it: the scene, its first frame and the launch message.
+	protected static MainGame launch()
+	{
+		Engine.onAdded = Program.wire;
+		Program.createScene();
+		Engine.step(1f / 60f);
+		Engine.sendMessage("NativeConnect", "StartGame", Program.uuid());
+		Engine.step(1f / 60f);
+		return (MainGame)GameData.getInstance().getMainGame();
+	}
+
+	protected static void tap(string className, string methodName)
+	{
+		MonoBehaviour mb = Engine.findActive(className);
+		Assert.NotNull(mb);
+		mb.GetType().GetMethod(methodName).Invoke(mb, null);
 	}
 
 	public void Dispose()

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UITexture, UIGrid, UIScrollView,
 // UIProgressBar, UICamera): written from the game's calls. Widgets hold their state (text, colour,
-// sprite name, fill); a label's new text is handed to StandIn.Engine.onText, which the host prints.
+// sprite name, fill); a label's new text and a sprite's new name are handed to StandIn.Engine.onShow,
+// which the host prints.
 using UnityEngine;
 using StandIn;
 
@@ -23,15 +24,25 @@ public class UILabel : UIWidget
 			string shown = value ?? "";
 			if (_text == shown) return;
 			_text = shown;
-			Engine.onText(this, shown);
+			Engine.onShow(this, shown);
 		}
 	}
 }
 
 public class UISprite : UIWidget
 {
-	public string spriteName = "";
+	[SerializeField] private string _spriteName = "";
 	public float fillAmount = 1f;
+	public string spriteName
+	{
+		get { return _spriteName; }
+		set
+		{
+			if (_spriteName == value) return;
+			_spriteName = value;
+			Engine.onShow(this, value);
+		}
+	}
 	public void MakePixelPerfect() { }
 }
 

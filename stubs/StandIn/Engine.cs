@@ -25,8 +25,10 @@ namespace StandIn
 		public static Action<string> onLog = text => { };
 		// A GameObject shown or hidden with SetActive.
 		public static Action<GameObject, bool> onShown = (go, shown) => { };
-		// A widget whose text the player sees changed (NGUI's UILabel).
-		public static Action<Component, string> onText = (c, text) => { };
+		// What the player sees changed: a label's text, a sprite's name, a clip played.
+		public static Action<Component, string> onShow = (c, text) => { };
+		// A component added to an object (the host wires the scene's callbacks here).
+		public static Action<Component> onAdded = c => { };
 		// A call the game makes to the device (the Android stand-in).
 		public static Action<string> onDevice = text => { };
 		// Application.Quit.
@@ -115,6 +117,18 @@ namespace StandIn
 		public static void sendMessage(string objectName, string methodName, string value)
 		{
 			_messages.Add(new[] { objectName, methodName, value });
+		}
+
+		// An object of the scene (not a clone of a prefab, nor one the code made itself).
+		public static bool isSceneObject(GameObject go) { return go.placeholder && !go.isClone; }
+
+		// The first live, active and enabled behaviour of the named class.
+		public static MonoBehaviour findActive(string className)
+		{
+			foreach (MonoBehaviour mb in Scene.behaviours) {
+				if (mb.GetType().Name == className && !mb.destroyed && mb.isActiveAndEnabled) return mb;
+			}
+			return null;
 		}
 
 		internal static void shown(GameObject go, bool value) { onShown(go, value); }

@@ -44,6 +44,7 @@ namespace StandIn
 			behaviours.Add(mb);
 			Placeholders.fill(mb);
 			refresh(mb);
+			Engine.onAdded(mb);
 		}
 
 		// Brings a behaviour's messages in line with its object's state: Awake once the object is active,
@@ -98,6 +99,7 @@ namespace StandIn
 				if (pair.Value is MonoBehaviour) behaviours.Add((MonoBehaviour)pair.Value);
 			}
 			refresh(clone);
+			if (clone.activeInHierarchy) Engine.shown(clone, true);
 			return map[original];
 		}
 
@@ -108,6 +110,7 @@ namespace StandIn
 			go.layer = source.layer;
 			go.tag = source.tag;
 			go.placeholder = source.placeholder;
+			go.isClone = true;
 			go.transform.localPosition = source.transform.localPosition;
 			go.transform.localScale = source.transform.localScale;
 			go.transform.localRotation = source.transform.localRotation;

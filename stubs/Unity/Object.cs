@@ -48,6 +48,7 @@ namespace UnityEngine
 		internal bool placeholder;
 		// A prefab: a template outside the scene, whose behaviours do not run; its clones are in the scene.
 		internal bool asset;
+		internal bool isClone;
 		private readonly Transform _transform;
 
 		public int layer;
@@ -85,7 +86,7 @@ namespace UnityEngine
 			foreach (Component c in components) {
 				if (type.IsInstanceOfType(c)) return c;
 			}
-			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Placeholders.add(this, type);
 			return null;
 		}
 		public T GetComponentInChildren<T>()

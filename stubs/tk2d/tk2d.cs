@@ -4,12 +4,18 @@
 // on it. The clips carry no frame events, so AnimationEventTriggered is kept but never fired.
 using System;
 using UnityEngine;
+using StandIn;
 
 public class tk2dSprite : MonoBehaviour
 {
 	public string spriteName = "";
 	public int SortingOrder;
-	public void SetSprite(string name) { spriteName = name; }
+	public void SetSprite(string name)
+	{
+		if (spriteName == name) return;
+		spriteName = name;
+		Engine.onShow(this, name);
+	}
 }
 
 public class tk2dSpriteAnimationFrame
@@ -40,6 +46,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		_clip = new tk2dSpriteAnimationClip();
 		_clip.name = name;
 		_time = 0;
+		Engine.onShow(this, name);
 	}
 
 	public void Stop() { _clip = null; }

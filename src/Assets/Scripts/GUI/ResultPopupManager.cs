@@ -139,6 +139,7 @@ public class ResultPopupManager : MonoBehaviour {
 		if(_score > GameData.getInstance().playData.bestScore) {
 			GameData.getInstance().playData.bestScore = _score;
 			SaveData.getInstance().setData(SaveData.SAVE_DATA.BEST_SCORE, GameData.getInstance().playData.bestScore.ToString());
+			SaveData.getInstance().updateSaveData();
 		}
 
 		AchievementManager.getInstance().setScore(_score);

@@ -30,21 +30,31 @@ public static class Program
 		Engine.step(FRAME);
 		Engine.sendMessage("NativeConnect", "StartGame", uuid());
 
+		// Typed at a terminal, the game runs in real time while the player types. Piped in, each command
+		// is run in turn, a frame after each, and `wait` runs its frames at once: the same input gives the
+		// same run (with INFINITE_TRAIN_SEED).
+		_realTime = !Console.IsInputRedirected;
 		Queue<string> commands = new Queue<string>();
-		Thread reader = new Thread(() => {
-			string line;
-			while ((line = Console.In.ReadLine()) != null) lock (commands) commands.Enqueue(line);
-			lock (commands) commands.Enqueue(null);
-		});
-		reader.IsBackground = true;
-		reader.Start();
+		if (_realTime) {
+			Thread reader = new Thread(() => {
+				string line;
+				while ((line = Console.In.ReadLine()) != null) lock (commands) commands.Enqueue(line);
+				lock (commands) commands.Enqueue(null);
+			});
+			reader.IsBackground = true;
+			reader.Start();
+		}
 
 		while (!Engine.quitRequested) {
 			string command = null;
-			bool any;
-			lock (commands) {
-				any = commands.Count > 0;
-				if (any) command = commands.Dequeue();
+			bool any = true;
+			if (_realTime) {
+				lock (commands) {
+					any = commands.Count > 0;
+					if (any) command = commands.Dequeue();
+				}
+			} else {
+				command = Console.In.ReadLine();
 			}
 			if (any && command == null) break;
 			if (any) run(command.Trim());
@@ -71,6 +81,27 @@ public static class Program
 		if (_shownStem.TryGetValue(key, out last) && last == stem) return;
 		_shownStem[key] = stem;
 		Console.WriteLine(c.name + " [" + c.GetType().Name + "]: " + text);
+	}
+
+	private static readonly HashSet<string> _cornersShown = new HashSet<string>();
+
+	// The rail as a player sees it ahead: a corner piece one block from the train, and the way it turns.
+	private static void showCorner()
+	{
+		MonoBehaviour hero = Engine.findActive("HeroManager");
+		if (hero == null) return;
+		foreach (tk2dSprite rail in Engine.findAll<tk2dSprite>()) {
+			Match corner = Regex.Match(rail.spriteName, "^rail_[a-z]+_(lu|ru|ul|ur)$");
+			if (!corner.Success || !rail.gameObject.activeInHierarchy) continue;
+			Vector3 at = rail.transform.localPosition;
+			if (Vector3.Distance(at, hero.transform.localPosition) > 1.3f * GameData.BLOCK_WIDTH) continue;
+			if (!_cornersShown.Add(rail.spriteName + at)) continue;
+			// lu: from going left to going up, a right turn; ru: a left turn; ul: left; ur: right.
+			string piece = corner.Groups[1].Value;
+			string way = piece.EndsWith("u") ? "up" : piece.EndsWith("l") ? "left" : "right";
+			string turn = piece == "lu" || piece == "ur" ? "right" : "left";
+			Console.WriteLine("[rail] corner ahead: " + way + " (turn " + turn + ")");
+		}
 	}
 
 	// The scene's root objects that the game reaches other than through an inspector field.
@@ -126,7 +157,8 @@ public static class Program
 	private static void frame()
 	{
 		Engine.step(FRAME);
-		Thread.Sleep((int)(FRAME * 1000));
+		showCorner();
+		if (_realTime) Thread.Sleep((int)(FRAME * 1000));
 	}
 
 	private static void run(string command)
@@ -160,8 +192,8 @@ public static class Program
 			else TouchScreenKeyboard.current.type(arg);
 			break;
 		case "wait":
-			DateTime end = DateTime.Now.AddSeconds(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
-			while (DateTime.Now < end && !Engine.quitRequested) frame();
+			int frames = (int)Math.Round(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) / FRAME);
+			for (int i = 0; i < frames && !Engine.quitRequested; i++) frame();
 			break;
 		default:
 			Console.WriteLine("unknown command: " + words[0]);
@@ -169,6 +201,7 @@ public static class Program
 		}
 	}
 
+	private static bool _realTime;
 	private static bool _touching;
 	private static Vector2 _lastTouch;
 

@@ -131,6 +131,16 @@ namespace StandIn
 			return null;
 		}
 
+		// Every live behaviour of type T (the host reads the scene's sprites to show the rail).
+		public static List<T> findAll<T>() where T : MonoBehaviour
+		{
+			List<T> found = new List<T>();
+			foreach (MonoBehaviour mb in Scene.behaviours) {
+				if (mb is T && !mb.destroyed) found.Add((T)mb);
+			}
+			return found;
+		}
+
 		internal static void shown(GameObject go, bool value) { onShown(go, value); }
 
 		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)

@@ -99,9 +99,14 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static System.Random _random = new System.Random();
-		// Lets a test or the host make a run repeatable.
-		public static void InitState(int seed) { _random = new System.Random(seed); }
+		// The setting INFINITE_TRAIN_SEED makes every run of the same input the same (the host's frames are
+		// counted, not timed).
+		private static System.Random _random = seeded();
+		private static System.Random seeded()
+		{
+			int seed;
+			return int.TryParse(Environment.GetEnvironmentVariable("INFINITE_TRAIN_SEED"), out seed) ? new System.Random(seed) : new System.Random();
+		}
 		public static float value { get { return (float)_random.NextDouble(); } }
 		// int: max is excluded; float: both ends included, as the game's callers expect.
 		public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }

@@ -88,8 +88,8 @@ public static class Program
 	// The rail as a player sees it ahead: a corner piece one block from the train, and the way it turns.
 	private static void showCorner()
 	{
-		MonoBehaviour hero = Engine.findActive("HeroManager");
-		if (hero == null) return;
+		MonoBehaviour hero = Engine.findHandler("HeroManager");
+		if (hero == null || !hero.isActiveAndEnabled) return;
 		foreach (tk2dSprite rail in Engine.findAll<tk2dSprite>()) {
 			Match corner = Regex.Match(rail.spriteName, "^rail_[a-z]+_(lu|ru|ul|ur)$");
 			if (!corner.Success || !rail.gameObject.activeInHierarchy) continue;
@@ -120,6 +120,12 @@ public static class Program
 		// The main screen's rail: MainTrainManager.updateRailList names one sprite for each of its 10 pieces.
 		List<GameObject> rails = game.mainTrainPanel.GetComponent<MainTrainManager>().mainBlockList;
 		for (int i = 0; i < 10; i++) rails.Add(Placeholders.blank("rail", game.mainTrainPanel));
+		// The gear lever's gauge: a piece and its lit one for each gear of the train with the most (5).
+		SpeedLeverManager lever = game.speedPanel.GetComponent<SpeedLeverManager>();
+		for (int i = 0; i < 5; i++) {
+			lever.speedGearList.Add(Placeholders.blank("speedGear", game.speedPanel));
+			lever.speedGearOnList.Add(Placeholders.blank("speedGearOn", game.speedPanel));
+		}
 		game.GPGSProcess.SetActive(false);
 		game.GPGSProcess.AddComponent<GPGSProcess>();
 		new GameObject("NativeConnect").AddComponent<NativeConnect>();
@@ -205,15 +211,16 @@ public static class Program
 	private static bool _touching;
 	private static Vector2 _lastTouch;
 
-	// A button wired in the scene: the public handler on the live, active component of that class.
+	// A button wired in the scene: the public handler on the live component of that class, the active
+	// one where there are several.
 	private static void tap(string target)
 	{
 		int dot = target.LastIndexOf('.');
 		string className = dot > 0 ? target.Substring(0, dot) : target;
 		string methodName = target.Substring(dot + 1);
-		MonoBehaviour component = Engine.findActive(className);
+		MonoBehaviour component = Engine.findHandler(className);
 		if (component == null) {
-			Console.WriteLine("nothing active of " + className);
+			Console.WriteLine("no " + className + " in the scene");
 			return;
 		}
 		MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);

@@ -49,8 +49,8 @@ public abstract class GameTest : IDisposable
 
 	protected static void tap(string className, string methodName)
 	{
-		MonoBehaviour mb = Engine.findActive(className);
-		Assert.NotNull(mb);
+		MonoBehaviour mb = Engine.findHandler(className);
+		Assert.True(mb != null, "no " + className);
 		mb.GetType().GetMethod(methodName).Invoke(mb, null);
 	}
 

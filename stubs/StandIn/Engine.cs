@@ -122,13 +122,17 @@ namespace StandIn
 		// An object of the scene (not a clone of a prefab, nor one the code made itself).
 		public static bool isSceneObject(GameObject go) { return go.placeholder && !go.isClone; }
 
-		// The first live, active and enabled behaviour of the named class.
-		public static MonoBehaviour findActive(string className)
+		// The behaviour of the named class that a button of the scene calls: the first live one that is
+		// active and enabled, else the first live one (a button can call a script whose object is hidden).
+		public static MonoBehaviour findHandler(string className)
 		{
+			MonoBehaviour hidden = null;
 			foreach (MonoBehaviour mb in Scene.behaviours) {
-				if (mb.GetType().Name == className && !mb.destroyed && mb.isActiveAndEnabled) return mb;
+				if (mb.GetType().Name != className || mb.destroyed) continue;
+				if (mb.isActiveAndEnabled) return mb;
+				if (hidden == null) hidden = mb;
 			}
-			return null;
+			return hidden;
 		}
 
 		// Every live behaviour of type T (the host reads the scene's sprites to show the rail).

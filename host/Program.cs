@@ -57,7 +57,8 @@ public static class Program
 				command = Console.In.ReadLine();
 			}
 			if (any && command == null) break;
-			if (any) run(command.Trim());
+			// Piped in, a frame follows each input; `wait` has run its own.
+			if (any && !run(command.Trim()) && !_realTime) continue;
 			frame();
 		}
 		Console.WriteLine("[quit]");
@@ -85,22 +86,24 @@ public static class Program
 
 	private static readonly HashSet<string> _cornersShown = new HashSet<string>();
 
-	// The rail as a player sees it ahead: a corner piece one block from the train, and the way it turns.
+	// The rail as a player sees it ahead: a corner piece one block from the train, and the way it turns;
+	// a broken link piece (a trap beside the rail: the train falls if it turns onto it).
 	private static void showCorner()
 	{
 		MonoBehaviour hero = Engine.findHandler("HeroManager");
 		if (hero == null || !hero.isActiveAndEnabled) return;
 		foreach (tk2dSprite rail in Engine.findAll<tk2dSprite>()) {
-			Match corner = Regex.Match(rail.spriteName, "^rail_[a-z]+_(lu|ru|ul|ur)$");
+			Match corner = Regex.Match(rail.spriteName, "^rail_[a-z]+_(link_)?(lu|ru|ul|ur)$");
 			if (!corner.Success || !rail.gameObject.activeInHierarchy) continue;
 			Vector3 at = rail.transform.localPosition;
 			if (Vector3.Distance(at, hero.transform.localPosition) > 1.3f * GameData.BLOCK_WIDTH) continue;
 			if (!_cornersShown.Add(rail.spriteName + at)) continue;
 			// lu: from going left to going up, a right turn; ru: a left turn; ul: left; ur: right.
-			string piece = corner.Groups[1].Value;
+			string piece = corner.Groups[2].Value;
 			string way = piece.EndsWith("u") ? "up" : piece.EndsWith("l") ? "left" : "right";
 			string turn = piece == "lu" || piece == "ur" ? "right" : "left";
-			Console.WriteLine("[rail] corner ahead: " + way + " (turn " + turn + ")");
+			if (corner.Groups[1].Success) Console.WriteLine("[rail] broken link ahead: " + way + " (do not turn)");
+			else Console.WriteLine("[rail] corner ahead: " + way + " (turn " + turn + ")");
 		}
 	}
 
@@ -167,9 +170,10 @@ public static class Program
 		if (_realTime) Thread.Sleep((int)(FRAME * 1000));
 	}
 
-	private static void run(string command)
+	// Runs one command; true when it was input that a frame must follow.
+	private static bool run(string command)
 	{
-		if (command == "" || command.StartsWith("#")) return;
+		if (command == "" || command.StartsWith("#")) return false;
 		string[] words = command.Split(new[] { ' ' }, 2);
 		string arg = words.Length > 1 ? words[1].Trim() : "";
 		Console.WriteLine("> " + command);
@@ -200,11 +204,12 @@ public static class Program
 		case "wait":
 			int frames = (int)Math.Round(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) / FRAME);
 			for (int i = 0; i < frames && !Engine.quitRequested; i++) frame();
-			break;
+			return false;
 		default:
 			Console.WriteLine("unknown command: " + words[0]);
-			break;
+			return false;
 		}
+		return true;
 	}
 
 	private static bool _realTime;

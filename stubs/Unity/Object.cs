@@ -74,9 +74,9 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
-			Engine.shown(this, value);
 			if (activeSelfValue == value) return;
 			activeSelfValue = value;
+			Engine.shown(this, value);
 			Scene.refresh(this);
 		}
 

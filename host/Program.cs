@@ -75,6 +75,10 @@ public static class Program
 			Console.WriteLine(c.name + ": " + text);
 			return;
 		}
+		if (c is TweenColor) {
+			Console.WriteLine(c.name + " [TweenColor]: " + text);
+			return;
+		}
 		if (!(c is tk2dSpriteAnimator) && !Engine.isSceneObject(c.gameObject)) return;
 		string stem = Regex.Replace(text, "[0-9]+$", "");
 		string key = c.name + "/" + c.GetType().Name;
@@ -82,29 +86,57 @@ public static class Program
 		if (_shownStem.TryGetValue(key, out last) && last == stem) return;
 		_shownStem[key] = stem;
 		Console.WriteLine(c.name + " [" + c.GetType().Name + "]: " + text);
+		// The hint of a train that waits (tutorial, revive, end of a dash): the way, and the button for it.
+		Match hint = Regex.Match(text, "^slide_(up|left|right)$");
+		if (hint.Success) Console.WriteLine("[rail] waiting: " + hint.Groups[1].Value + " (turn " + turnFor(hint.Groups[1].Value) + ")");
+	}
+
+	// The button that sends the train the given way from the way it goes.
+	private static string turnFor(string way)
+	{
+		return (_heading == "up" ? way == "right" : _heading == "left") ? "right" : "left";
 	}
 
 	private static readonly HashSet<string> _cornersShown = new HashSet<string>();
+	private static Vector3 _heroAt;
+	private static string _heading = "up";
 
-	// The rail as a player sees it ahead: a corner piece one block from the train, and the way it turns;
-	// a broken link piece (a trap beside the rail: the train falls if it turns onto it).
+	// The rail as a player sees it: the corner the train has come onto and the way it turns, or the
+	// junction (a link piece beside a dead end) and the way that is not the dead end.
 	private static void showCorner()
 	{
 		MonoBehaviour hero = Engine.findHandler("HeroManager");
 		if (hero == null || !hero.isActiveAndEnabled) return;
-		foreach (tk2dSprite rail in Engine.findAll<tk2dSprite>()) {
-			Match corner = Regex.Match(rail.spriteName, "^rail_[a-z]+_(link_)?(lu|ru|ul|ur)$");
-			if (!corner.Success || !rail.gameObject.activeInHierarchy) continue;
-			Vector3 at = rail.transform.localPosition;
-			if (Vector3.Distance(at, hero.transform.localPosition) > 1.3f * GameData.BLOCK_WIDTH) continue;
-			if (!_cornersShown.Add(rail.spriteName + at)) continue;
-			// lu: from going left to going up, a right turn; ru: a left turn; ul: left; ur: right.
-			string piece = corner.Groups[2].Value;
-			string way = piece.EndsWith("u") ? "up" : piece.EndsWith("l") ? "left" : "right";
-			string turn = piece == "lu" || piece == "ur" ? "right" : "left";
-			if (corner.Groups[1].Success) Console.WriteLine("[rail] broken link ahead: " + way + " (do not turn)");
-			else Console.WriteLine("[rail] corner ahead: " + way + " (turn " + turn + ")");
+		Vector3 move = hero.transform.localPosition - _heroAt;
+		_heroAt = hero.transform.localPosition;
+		if (move.magnitude > 0.1f && move.magnitude < 2f) _heading = Math.Abs(move.x) > Math.Abs(move.y) ? (move.x < 0 ? "left" : "right") : "up";
+		List<tk2dSprite> rails = Engine.findAll<tk2dSprite>().FindAll(r => r.gameObject.activeInHierarchy && r.spriteName.StartsWith("rail_"));
+		foreach (tk2dSprite rail in rails) {
+			Match piece = Regex.Match(rail.spriteName, "^rail_[a-z]+_(link_)?(lu|ru|ul|ur|lr)$");
+			if (!piece.Success || Vector3.Distance(rail.transform.localPosition, _heroAt) > 0.3f * GameData.BLOCK_WIDTH) continue;
+			if (!_cornersShown.Add(rail.spriteName + rail.transform.localPosition)) continue;
+			string way = letterWay(piece.Groups[2].Value[1]);
+			if (piece.Groups[1].Success) {
+				tk2dSprite end = rails.Find(r => Regex.IsMatch(r.spriteName, "_end_[ulr]$") && Vector3.Distance(r.transform.localPosition, rail.transform.localPosition) < 1.3f * GameData.BLOCK_WIDTH);
+				string dead = end == null ? "" : letterWay(end.spriteName[end.spriteName.Length - 1]);
+				// The junction's two ways are its letters (lu: left and up); the train must take the other than the dead end.
+				string first = letterWay(piece.Groups[2].Value[0]);
+				way = dead == first ? way : (dead == way ? first : way);
+				if (way == _heading) {
+					Console.WriteLine("[rail] junction: straight on (dead end " + dead + ")");
+					continue;
+				}
+				Console.Write("[rail] junction, dead end " + dead + ": ");
+			} else {
+				Console.Write("[rail] corner: ");
+			}
+			Console.WriteLine(way + " (turn " + turnFor(way) + ")");
 		}
+	}
+
+	private static string letterWay(char letter)
+	{
+		return letter == 'u' ? "up" : letter == 'l' ? "left" : "right";
 	}
 
 	// The scene's root objects that the game reaches other than through an inspector field.

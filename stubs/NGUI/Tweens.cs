@@ -66,6 +66,15 @@ public class TweenAlpha : UITweener
 
 public class TweenColor : UITweener
 {
+	// A colour tween is a flash the player sees (a price label too low, for instance); not when it is
+	// first put on its label.
+	private bool _isAdded;
+	void OnEnable()
+	{
+		if (_isAdded) StandIn.Engine.onShow(this, "flashing");
+		_isAdded = true;
+	}
+
 	public Color from = Color.white;
 	public Color to = Color.white;
 	public Color value;

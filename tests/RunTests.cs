@@ -136,7 +136,7 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void dashUsesATicketOrCoinsAndDrivesTheTrainTo200AndTooFewCoinsOpensTheShop()
+	public void dashUsesATicketOrItsCoinPriceAndDrivesTheTrainTo200AndTooFewCoinsOpensTheShop()
 	{
 		MainGame game = launchAfterTutorial(GameData.CONTROL_TYPE.BUTTON, 600, 100, 1);
 		tap("MainUIManager", "onSelectStartButton");
@@ -147,7 +147,13 @@ public class RunTests : GameTest
 		Assert.True(score(game) >= 200, "score " + score(game));
 		Assert.Empty(Engine.errors);
 
-		crash(game);
+		restart();
+		game = launchAfterTutorial(GameData.CONTROL_TYPE.BUTTON, 600, 300, 0);
+		tap("MainUIManager", "onSelectStartButton");
+		Engine.run(1f);
+		game.onDashButton();
+		Assert.Equal("100", SaveData.getInstance().getData(SaveData.SAVE_DATA.COIN_COUNT));
+
 		restart();
 		game = launchAfterTutorial(GameData.CONTROL_TYPE.BUTTON, 600, 100, 0);
 		tap("MainUIManager", "onSelectStartButton");

@@ -155,6 +155,21 @@ public static class Program
 		// The main screen's rail: MainTrainManager.updateRailList names one sprite for each of its 10 pieces.
 		List<GameObject> rails = game.mainTrainPanel.GetComponent<MainTrainManager>().mainBlockList;
 		for (int i = 0; i < 10; i++) rails.Add(Placeholders.blank("rail", game.mainTrainPanel));
+		// The train screen's gear gauge (5 gears at most) and its tail cells, and the collection cell's
+		// tails: one for each tail a train has at most in the game's data.
+		int tails = 0;
+		foreach (GameData.TailInfo tail in GameData.getInstance().tailInfoDic.Values) tails = Math.Max(tails, tail.sequence);
+		CharacterSelectManager trains = menu.characterSelectUI.GetComponent<CharacterSelectManager>();
+		CollectionCellManager cell = menu.collectionUI.GetComponent<CollectionManager>().cellPrefab.GetComponent<CollectionCellManager>();
+		for (int i = 0; i < 5; i++) trains.speedGearList.Add(Placeholders.blank("speedGear", menu.characterSelectUI));
+		for (int i = 0; i < tails; i++) {
+			CharacterSelectManager.TailObjectInfo trainTail = new CharacterSelectManager.TailObjectInfo();
+			trainTail.obj = Placeholders.blank("tailCell", menu.characterSelectUI);
+			trains.tailObjectList.Add(trainTail);
+			CollectionCellManager.TailObject cellTail = new CollectionCellManager.TailObject();
+			cellTail.obj = Placeholders.blank("tail", cell.gameObject);
+			cell.tailObjList.Add(cellTail);
+		}
 		// The gear lever's gauge: a piece and its lit one for each gear of the train with the most (5).
 		SpeedLeverManager lever = game.speedPanel.GetComponent<SpeedLeverManager>();
 		for (int i = 0; i < 5; i++) {

@@ -24,4 +24,25 @@ public class SaveDataTests : GameTest
 		SaveData.getInstance().initSaveData();
 		Assert.Equal(750, game.playData.coinCount);
 	}
+
+	[Fact]
+	public void theStage70UpdateRunsOnceAndAStageChosenAfterItStays()
+	{
+		SaveData save = SaveData.getInstance();
+		save.initSaveData();
+		save.setData(SaveData.SAVE_DATA.BEST_STAGE, "69");
+		GameData.getInstance().onOffDic.Remove(GameData.ONOFF_ID.IS_UPDATE_STAGE_LEVEL2);
+		save.setData(SaveData.SAVE_DATA.ONOFF, save.getDictionaryToString(GameData.getInstance().onOffDic));
+		save.updateSaveData();
+
+		restart();
+		SaveData.getInstance().initSaveData();
+		Assert.Equal(70, GameData.getInstance().playData.bestStage);
+		SaveData.getInstance().setData(SaveData.SAVE_DATA.SELECTED_STAGE_LEVEL, "5");
+		SaveData.getInstance().updateSaveData();
+
+		restart();
+		SaveData.getInstance().initSaveData();
+		Assert.Equal(GameData.MODE_STAGE_ID.STAGE_6, GameData.getInstance().playData.selectedStageLevel);
+	}
 }

@@ -170,6 +170,12 @@ namespace StandIn
 				foreach (object item in (IList)value) copy.Add(remap(item, map));
 				return copy;
 			}
+			// A [Serializable] class of the script's own is part of it: copied, not shared.
+			if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is string) && value.GetType().Assembly != typeof(object).Assembly) {
+				object copy = Activator.CreateInstance(value.GetType());
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) f.SetValue(copy, remap(f.GetValue(value), map));
+				return copy;
+			}
 			return value;
 		}
 

@@ -68,7 +68,7 @@ public static class Program
 	private static readonly Dictionary<string, string> _shownStem = new Dictionary<string, string>();
 
 	// A label's text, each time; a clip played, and a sprite of the scene's own objects, when it turns to
-	// another picture (frames of one animation, which differ only in their last number, count as one).
+	// another picture (pictures that differ only in their numbers, frames of one animation, count as one).
 	private static void show(Component c, string text)
 	{
 		if (c is UILabel) {
@@ -80,7 +80,7 @@ public static class Program
 			return;
 		}
 		if (!(c is tk2dSpriteAnimator) && !Engine.isSceneObject(c.gameObject)) return;
-		string stem = Regex.Replace(text, "[0-9]+$", "");
+		string stem = Regex.Replace(text, "[0-9]+", "");
 		string key = c.name + "/" + c.GetType().Name;
 		string last;
 		if (_shownStem.TryGetValue(key, out last) && last == stem) return;

@@ -4,7 +4,8 @@
 // an object GetComponent adds the component asked for when it is missing; it stands for one that was
 // there since the object was made, so it is awake at once even on an object hidden since. A field named as a prefab
 // (…Prefab, …Prafab) gets a blank template outside the scene, that only its clones bring in; one named as
-// a popup (…Popup, …PopupUI, …PopupPanel) starts hidden, as the game shows its popups when they open.
+// a popup or a shop (…Popup, …PopupUI, …PopupPanel, …ShopUI) starts hidden, as the game shows them when
+// they open.
 using System;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -51,7 +52,7 @@ namespace StandIn
 			string lower = name.ToLowerInvariant();
 			if (lower.Contains("prefab") || lower.Contains("prafab")) go.asset = true;
 			else go.transform.parent = owner.transform;
-			if (Regex.IsMatch(lower, "popup(ui|panel)?$")) go.activeSelfValue = false;
+			if (Regex.IsMatch(lower, "(popup(ui|panel)?|shopui)$")) go.activeSelfValue = false;
 			if (type == typeof(GameObject)) return go;
 			if (type == typeof(Transform)) return go.transform;
 			return go.AddComponent(type);

@@ -47,6 +47,21 @@ public abstract class GameTest : IDisposable
 		return (MainGame)GameData.getInstance().getMainGame();
 	}
 
+	// Saved data as after the tutorial runs, then the launch.
+	protected static MainGame launchAfterTutorial(GameData.CONTROL_TYPE control, int bestScore = 0, int coins = 100, int tickets = 0)
+	{
+		SaveData save = SaveData.getInstance();
+		save.initSaveData();
+		save.setData(SaveData.SAVE_DATA.TUTORIAL_COUNT, "5");
+		save.setData(SaveData.SAVE_DATA.TUTORIAL_BUTTON_COUNT, "5");
+		save.setData(SaveData.SAVE_DATA.CONTROL_TYPE, ((int)control).ToString());
+		save.setData(SaveData.SAVE_DATA.BEST_SCORE, bestScore.ToString());
+		save.setData(SaveData.SAVE_DATA.COIN_COUNT, coins.ToString());
+		save.setData(SaveData.SAVE_DATA.DASH_TICKET, tickets.ToString());
+		save.updateSaveData();
+		return launch();
+	}
+
 	protected static void tap(string className, string methodName)
 	{
 		MonoBehaviour mb = Engine.findHandler(className);

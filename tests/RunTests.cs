@@ -4,21 +4,6 @@ using Xunit;
 
 public class RunTests : GameTest
 {
-	// Saved data as after the tutorial runs, then the launch.
-	private static MainGame launchAfterTutorial(GameData.CONTROL_TYPE control, int bestScore = 0, int coins = 100, int tickets = 0)
-	{
-		SaveData save = SaveData.getInstance();
-		save.initSaveData();
-		save.setData(SaveData.SAVE_DATA.TUTORIAL_COUNT, "5");
-		save.setData(SaveData.SAVE_DATA.TUTORIAL_BUTTON_COUNT, "5");
-		save.setData(SaveData.SAVE_DATA.CONTROL_TYPE, ((int)control).ToString());
-		save.setData(SaveData.SAVE_DATA.BEST_SCORE, bestScore.ToString());
-		save.setData(SaveData.SAVE_DATA.COIN_COUNT, coins.ToString());
-		save.setData(SaveData.SAVE_DATA.DASH_TICKET, tickets.ToString());
-		save.updateSaveData();
-		return launch();
-	}
-
 	private static int score(MainGame game) { return int.Parse(game.mainScoreLabel.text); }
 
 	private static void driveUntilScore(MainGame game, int target)
@@ -218,7 +203,7 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void aFullTailGaugeOpensTheBonusStageWhoseCoinsAdd()
+	public void aFullTailGaugeOpensTheBonusStageWhoseCoinsAddAndAVideoDoubles()
 	{
 		SaveData.getInstance().initSaveData();
 		SaveData.getInstance().setData(SaveData.SAVE_DATA.BONUS_TAIL_COUNT, "80");
@@ -236,7 +221,11 @@ public class RunTests : GameTest
 			Engine.step(1f / 60f);
 		}
 		Engine.run(3f);
-		Assert.True(GameData.getInstance().playData.coinCount > coins);
+		int won = GameData.getInstance().playData.coinCount - coins;
+		Assert.True(won > 0);
+		tap("ResultBonusPopupManager", "onSelectBonusVideo");
+		Engine.run(0.5f);
+		Assert.Equal(coins + 2 * won, GameData.getInstance().playData.coinCount);
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -2658,6 +2658,7 @@ public class GameData : Singleton<GameData>
 
         foreach (MAP_ID mapID in Enum.GetValues(typeof(MAP_ID)))
         {
+            if (!mapInfoDic.ContainsKey(mapID.ToString())) continue;
             MapData mapData = getMapData(mapID);
             MapInfo mapInfo = GameData.getInstance().mapInfoDic[mapID.ToString()];
 

@@ -34,6 +34,7 @@ public static class Program
 		// is run in turn, a frame after each, and `wait` runs its frames at once: the same input gives the
 		// same run (with INFINITE_TRAIN_SEED).
 		_realTime = !Console.IsInputRedirected;
+		Engine.waitForNetwork = !_realTime;
 		Queue<string> commands = new Queue<string>();
 		if (_realTime) {
 			Thread reader = new Thread(() => {
@@ -152,6 +153,8 @@ public static class Program
 		menu.mainTrainPanel = game.mainTrainPanel;
 		UnityEngine.Object.Destroy(menu.mainTitle);
 		menu.mainTitle = game.mainTitle.gameObject;
+		// A script that the scene holds on an object the game only shows: the gem shop.
+		game.gemShopUI.AddComponent<GemShopManager>();
 		// The main screen's rail: MainTrainManager.updateRailList names one sprite for each of its 10 pieces.
 		List<GameObject> rails = game.mainTrainPanel.GetComponent<MainTrainManager>().mainBlockList;
 		for (int i = 0; i < 10; i++) rails.Add(Placeholders.blank("rail", game.mainTrainPanel));

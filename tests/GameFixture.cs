@@ -29,6 +29,13 @@ public abstract class GameTest : IDisposable
 		renew(typeof(GameData), "_gameData", new GameData());
 		renew(typeof(SaveData), "_saveData", null);
 		renew(typeof(ObjectPoolManager), "_objectPoolManager", null);
+		renew(typeof(GPGSManager), "_gpgsManager", null);
+		renew(typeof(AchievementManager), "_achievementManager", null);
+		renew(typeof(CombineBlockManager), "_combineBlockManager", null);
+		renew(typeof(LanguageManager), "_languageManager", null);
+		renew(typeof(GPGSGameSave), "_gameSave", null);
+		// and the sign-in service's, as a new session of it has them.
+		renew(typeof(GooglePlayGames.PlayGamesPlatform), "_instance", null);
 	}
 
 	private static void renew(Type type, string field, object value)

@@ -48,14 +48,14 @@ namespace GooglePlayGames
 		public void SignOut()
 		{
 			_localUser.authenticated = false;
-			Debug.Log("GPGS stand-in: signed out");
+			StandIn.Engine.onDevice("Google Play Games: signed out");
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			bool ok = _localUser.authenticated;
 			if (ok && !achievements.Contains(achievementID)) achievements.Add(achievementID);
-			Debug.Log("GPGS stand-in: achievement " + achievementID + " " + progress + (ok ? "" : " refused: not signed in"));
+			StandIn.Engine.onDevice("Google Play Games: achievement " + achievementID + " " + progress + (ok ? "" : " refused: not signed in"));
 			if (callback != null) callback(ok);
 		}
 
@@ -63,12 +63,12 @@ namespace GooglePlayGames
 		{
 			bool ok = _localUser.authenticated;
 			if (ok) scores.Add(new KeyValuePair<string, long>(board, score));
-			Debug.Log("GPGS stand-in: score " + score + " on " + board + (ok ? "" : " refused: not signed in"));
+			StandIn.Engine.onDevice("Google Play Games: score " + score + " on " + board + (ok ? "" : " refused: not signed in"));
 			if (callback != null) callback(ok);
 		}
 
-		public void ShowAchievementsUI() { Debug.Log("GPGS stand-in: achievements " + string.Join(", ", achievements.ToArray())); }
-		public void ShowLeaderboardUI(string board) { Debug.Log("GPGS stand-in: leaderboard " + board); }
+		public void ShowAchievementsUI() { StandIn.Engine.onDevice("Google Play Games: achievements " + string.Join(", ", achievements.ToArray())); }
+		public void ShowLeaderboardUI(string board) { StandIn.Engine.onDevice("Google Play Games: leaderboard " + board); }
 	}
 
 	public class PlayGamesLocalUser : ILocalUser

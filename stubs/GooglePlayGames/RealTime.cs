@@ -42,7 +42,7 @@ namespace GooglePlayGames
 		public void CreateQuickGame(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener listener)
 		{
 			_listener = listener;
-			Debug.Log("GPGS stand-in: quick game " + variant);
+			StandIn.Engine.onDevice("Google Play Games: quick game " + variant);
 		}
 
 		public void SendMessageToAll(bool reliable, byte[] data) { }

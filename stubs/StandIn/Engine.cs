@@ -29,8 +29,12 @@ namespace StandIn
 		public static Action<Component, string> onShow = (c, text) => { };
 		// A component added to an object (the host wires the scene's callbacks here).
 		public static Action<Component> onAdded = c => { };
-		// A call the game makes to the device (the Android stand-in).
+		// A call the game makes to the device or a platform service (the Android and Google Play Games
+		// stand-ins).
 		public static Action<string> onDevice = text => { };
+		// Frames counted, not timed (the host's piped-in sessions, tests): a coroutine that waits for a
+		// WWW resumes on the frame after the answer has come, however long it took.
+		public static bool waitForNetwork;
 		// Application.Quit.
 		public static bool quitRequested;
 		public static Action onQuit = () => { };
@@ -187,6 +191,7 @@ namespace StandIn
 		{
 			object w = c.waitingFor;
 			if (w is WaitForSeconds) return Time.time >= _resumeAt[c] - 0.00001f;
+			if (w is WWW && waitForNetwork) ((WWW)w).waitDone();
 			if (w is WWW) return ((WWW)w).isDone;
 			if (w is Coroutine) return ((Coroutine)w).done;
 			return true;

@@ -29,6 +29,7 @@ namespace UnityEngine
 	{
 		public const string GAME_SERVER = "game-server.example";
 		private volatile bool _isDone;
+		private readonly Thread _thread;
 		private string _text = "";
 		private string _error;
 
@@ -37,9 +38,9 @@ namespace UnityEngine
 		{
 			this.url = url;
 			byte[] body = form == null ? null : form.encode();
-			Thread thread = new Thread(() => request(resolve(url), body));
-			thread.IsBackground = true;
-			thread.Start();
+			_thread = new Thread(() => request(resolve(url), body));
+			_thread.IsBackground = true;
+			_thread.Start();
 		}
 
 		public string url { get; private set; }
@@ -47,6 +48,9 @@ namespace UnityEngine
 		public string text { get { return _text; } }
 		public string error { get { return _error; } }
 		public void Dispose() { }
+
+		// Waits for the answer (the engine does when frames are counted, not timed).
+		internal void waitDone() { _thread.Join(15000); }
 
 		internal static string resolve(string url)
 		{

@@ -1,6 +1,7 @@
 // Stand-in for Google Play Games (GooglePlayGames: PlayGamesPlatform, PlayGamesClientConfiguration, the
 // saved-games client and the real-time multiplayer client), a sign-in service and game server: written
-// from the game's calls. Sign-in succeeds as a local player; achievements and scores are recorded in
+// from the game's calls. Its callbacks come back on the next frame, as the service's do. Sign-in
+// succeeds as a local player; achievements and scores are recorded in
 // memory and logged; saved games are kept as files under the persistent data path; real-time
 // multiplayer goes through RealTimeRelay (see that file).
 using System;
@@ -79,7 +80,7 @@ namespace GooglePlayGames
 		public void Authenticate(Action<bool> callback)
 		{
 			authenticated = true;
-			if (callback != null) callback(true);
+			if (callback != null) StandIn.Engine.later(() => callback(true));
 		}
 	}
 }
@@ -159,20 +160,22 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		{
 			Metadata m = new Metadata();
 			m.Filename = filename;
-			callback(signedIn ? SavedGameRequestStatus.Success : SavedGameRequestStatus.AuthenticationError, m);
+			SavedGameRequestStatus status = signedIn ? SavedGameRequestStatus.Success : SavedGameRequestStatus.AuthenticationError;
+			StandIn.Engine.later(() => callback(status, m));
 		}
 
 		public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
 		{
-			if (metadata == null || !signedIn) { callback(SavedGameRequestStatus.BadInputError, metadata); return; }
+			if (metadata == null || !signedIn) { StandIn.Engine.later(() => callback(SavedGameRequestStatus.BadInputError, metadata)); return; }
 			File.WriteAllBytes(path(metadata), updatedBinaryData);
-			callback(SavedGameRequestStatus.Success, metadata);
+			StandIn.Engine.later(() => callback(SavedGameRequestStatus.Success, metadata));
 		}
 
 		public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
 		{
-			if (metadata == null || !signedIn || !File.Exists(path(metadata))) { completedCallback(SavedGameRequestStatus.BadInputError, null); return; }
-			completedCallback(SavedGameRequestStatus.Success, File.ReadAllBytes(path(metadata)));
+			if (metadata == null || !signedIn || !File.Exists(path(metadata))) { StandIn.Engine.later(() => completedCallback(SavedGameRequestStatus.BadInputError, null)); return; }
+			byte[] data = File.ReadAllBytes(path(metadata));
+			StandIn.Engine.later(() => completedCallback(SavedGameRequestStatus.Success, data));
 		}
 
 		public void Delete(ISavedGameMetadata metadata)

@@ -16,6 +16,7 @@ namespace StandIn
 		private static readonly List<float> _invokeTimes = new List<float>();
 		private static readonly Dictionary<Coroutine, float> _resumeAt = new Dictionary<Coroutine, float>();
 		private static readonly List<string[]> _messages = new List<string[]>();
+		private static readonly List<Action> _later = new List<Action>();
 
 		// Exceptions thrown by the game's code inside a message, a coroutine or an Invoke: the engine
 		// logs them and goes on, as Unity does.
@@ -45,6 +46,10 @@ namespace StandIn
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			Time.frameCount++;
+			foreach (Action a in _later.ToArray()) {
+				_later.Remove(a);
+				try { a(); } catch (Exception e) { error(e); }
+			}
 			foreach (string[] m in _messages.ToArray()) {
 				_messages.Remove(m);
 				GameObject target = GameObject.Find(m[0]);
@@ -93,6 +98,7 @@ namespace StandIn
 			_invokes.Clear();
 			_invokeTimes.Clear();
 			_messages.Clear();
+			_later.Clear();
 			errors.Clear();
 			Time.time = 0;
 			Time.frameCount = 0;
@@ -116,6 +122,9 @@ namespace StandIn
 			errors.Add(e);
 			onError(e);
 		}
+
+		// A service's callback, which comes back on the next frame as the service's own would.
+		public static void later(Action callback) { _later.Add(callback); }
 
 		// UnitySendMessage: what the device answers reaches the named object on the next frame.
 		public static void sendMessage(string objectName, string methodName, string value)

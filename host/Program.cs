@@ -30,10 +30,11 @@ public static class Program
 		Engine.step(FRAME);
 		Engine.sendMessage("NativeConnect", "StartGame", uuid());
 
-		// Typed at a terminal, the game runs in real time while the player types. Piped in, each command
+		// Typed at a terminal (or with INFINITE_TRAIN_REALTIME set: two games playing each other), the game
+		// runs in real time while the player types. Piped in, each command
 		// is run in turn, a frame after each, and `wait` runs its frames at once: the same input gives the
 		// same run (with INFINITE_TRAIN_SEED).
-		_realTime = !Console.IsInputRedirected;
+		_realTime = !Console.IsInputRedirected || Environment.GetEnvironmentVariable("INFINITE_TRAIN_REALTIME") != null;
 		Engine.waitForNetwork = !_realTime;
 		Queue<string> commands = new Queue<string>();
 		if (_realTime) {

@@ -46,8 +46,12 @@ namespace StandIn
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			Time.frameCount++;
-			foreach (Action a in _later.ToArray()) {
-				_later.Remove(a);
+			Action[] later;
+			lock (_later) {
+				later = _later.ToArray();
+				_later.Clear();
+			}
+			foreach (Action a in later) {
 				try { a(); } catch (Exception e) { error(e); }
 			}
 			foreach (string[] m in _messages.ToArray()) {
@@ -98,7 +102,7 @@ namespace StandIn
 			_invokes.Clear();
 			_invokeTimes.Clear();
 			_messages.Clear();
-			_later.Clear();
+			lock (_later) _later.Clear();
 			errors.Clear();
 			Time.time = 0;
 			Time.frameCount = 0;
@@ -124,7 +128,8 @@ namespace StandIn
 		}
 
 		// A service's callback, which comes back on the next frame as the service's own would.
-		public static void later(Action callback) { _later.Add(callback); }
+		// (Any thread may hand one in.)
+		public static void later(Action callback) { lock (_later) _later.Add(callback); }
 
 		// UnitySendMessage: what the device answers reaches the named object on the next frame.
 		public static void sendMessage(string objectName, string methodName, string value)

@@ -160,10 +160,12 @@ public static class Program
 		List<GameObject> rails = game.mainTrainPanel.GetComponent<MainTrainManager>().mainBlockList;
 		for (int i = 0; i < 10; i++) rails.Add(Placeholders.blank("rail", game.mainTrainPanel));
 		// The train screen's gear gauge (5 gears at most) and its tail cells, and the collection cell's
-		// tails: one for each tail a train has at most in the game's data.
+		// tails: one for each tail a train has at most in the game's data. The collection, a popup the
+		// game shows, starts hidden.
 		int tails = 0;
 		foreach (GameData.TailInfo tail in GameData.getInstance().tailInfoDic.Values) tails = Math.Max(tails, tail.sequence);
 		CharacterSelectManager trains = menu.characterSelectUI.GetComponent<CharacterSelectManager>();
+		menu.collectionUI.SetActive(false);
 		CollectionCellManager cell = menu.collectionUI.GetComponent<CollectionManager>().cellPrefab.GetComponent<CollectionCellManager>();
 		for (int i = 0; i < 5; i++) trains.speedGearList.Add(Placeholders.blank("speedGear", menu.characterSelectUI));
 		for (int i = 0; i < tails; i++) {

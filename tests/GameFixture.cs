@@ -79,6 +79,7 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Engine.reset();
+		Engine.onDevice = call => { };
 		Directory.Delete(dataPath, true);
 	}
 }

@@ -53,9 +53,10 @@ public static class Player
 		Vector2 from = new Vector2(300, 300);
 		Input.setTouch(0, from, TouchPhase.Began);
 		Engine.step(1f / 60f);
-		Input.setTouch(0, from + move, TouchPhase.Moved);
+		Vector2 to = new Vector2(from.x + move.x, from.y + move.y);
+		Input.setTouch(0, to, TouchPhase.Moved);
 		Engine.step(1f / 60f);
-		Input.setTouch(0, from + move, TouchPhase.Ended);
+		Input.setTouch(0, to, TouchPhase.Ended);
 		Engine.step(1f / 60f);
 	}
 

@@ -16,11 +16,8 @@ namespace Facebook.Unity
 
 	public static class FB
 	{
-		public static bool IsInitialized { get; private set; }
-
 		public static void Init(Action onInitComplete, Action<bool> onHideUnity, string authResponse)
 		{
-			IsInitialized = true;
 			if (onInitComplete != null) onInitComplete();
 		}
 

@@ -16,8 +16,6 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 {
 	public class Participant
 	{
-		public string ParticipantId;
-		public string DisplayName;
 	}
 
 	public interface RealTimeMultiplayerListener

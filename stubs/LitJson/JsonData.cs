@@ -40,15 +40,9 @@ namespace LitJson
 		public JsonData this[int index]
 		{
 			get { return new JsonData(asArray()[index]); }
-			set { asArray()[index] = tokenOf(value); }
 		}
 
 		public int Count { get { return _token is JContainer ? ((JContainer)_token).Count : 0; } }
-		public int Add(JsonData value)
-		{
-			asArray().Add(tokenOf(value));
-			return asArray().Count - 1;
-		}
 
 		public string ToJson() { return _token == null ? "{}" : _token.ToString(Formatting.None); }
 
@@ -76,6 +70,5 @@ namespace LitJson
 				return new JsonData(JToken.ReadFrom(reader));
 			}
 		}
-		public static string ToJson(object value) { return value is JsonData ? ((JsonData)value).ToJson() : JsonConvert.SerializeObject(value); }
 	}
 }

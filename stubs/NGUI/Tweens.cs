@@ -22,8 +22,6 @@ public abstract class UITweener : MonoBehaviour
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	private float _factor;
 
-	public float tweenFactor { get { return _factor; } }
-
 	public void ResetToBeginning()
 	{
 		_factor = 0;

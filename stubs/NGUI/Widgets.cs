@@ -8,9 +8,6 @@ using StandIn;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public int width = 100;
-	public int height = 100;
-	public float alpha { get { return color.a; } set { color.a = value; } }
 }
 
 public class UILabel : UIWidget

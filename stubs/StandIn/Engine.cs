@@ -45,7 +45,6 @@ namespace StandIn
 		{
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			Time.frameCount++;
 			Action[] later;
 			lock (_later) {
 				later = _later.ToArray();
@@ -105,7 +104,6 @@ namespace StandIn
 			lock (_later) _later.Clear();
 			errors.Clear();
 			Time.time = 0;
-			Time.frameCount = 0;
 			quitRequested = false;
 			Input.endFrame();
 			PlayerPrefs.reload();
@@ -243,19 +241,5 @@ namespace StandIn
 			_invokeTimes.Add(Time.time + time);
 		}
 
-		internal static void cancelInvoke(MonoBehaviour owner, string methodName)
-		{
-			for (int i = _invokes.Count - 1; i >= 0; i--) {
-				if (_invokes[i].Key == (object)owner && (methodName == null || _invokes[i].Value == methodName)) {
-					_invokes.RemoveAt(i);
-					_invokeTimes.RemoveAt(i);
-				}
-			}
-		}
-
-		internal static bool isInvoking(MonoBehaviour owner, string methodName)
-		{
-			return _invokes.Exists(i => i.Key == (object)owner && i.Value == methodName);
-		}
 	}
 }

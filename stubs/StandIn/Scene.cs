@@ -76,14 +76,6 @@ namespace StandIn
 			foreach (Transform child in go.transform.children.ToArray()) refresh(child.gameObject);
 		}
 
-		internal static void collect<T>(GameObject go, List<T> found)
-		{
-			foreach (Component c in go.components) {
-				if (c is T) found.Add((T)(object)c);
-			}
-			foreach (Transform child in go.transform.children) collect(child.gameObject, found);
-		}
-
 		// Instantiate: clones the object, its children and components, with their inspector fields
 		// (public or [SerializeField]); references inside the cloned tree point at the clones.
 		internal static Object instantiate(Object original)
@@ -108,7 +100,6 @@ namespace StandIn
 			GameObject go = new GameObject(source.name);
 			go.activeSelfValue = source.activeSelfValue;
 			go.layer = source.layer;
-			go.tag = source.tag;
 			go.placeholder = source.placeholder;
 			go.isClone = true;
 			go.transform.localPosition = source.transform.localPosition;

@@ -34,7 +34,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Scene.destroyLater(obj); }
 		public static void Destroy(Object obj, float t) { Scene.destroyLater(obj); }
 		public static void DestroyObject(Object obj) { Scene.destroyLater(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 	}
 
 	// A blank asset, as Resources.Load gives it.
@@ -52,7 +51,6 @@ namespace UnityEngine
 		private readonly Transform _transform;
 
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -89,22 +87,6 @@ namespace UnityEngine
 			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Placeholders.add(this, type);
 			return null;
 		}
-		public T GetComponentInChildren<T>()
-		{
-			T own = GetComponent<T>();
-			if (own != null) return own;
-			foreach (Transform child in _transform.children) {
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null) return found;
-			}
-			return default(T);
-		}
-		public T[] GetComponentsInChildren<T>()
-		{
-			List<T> found = new List<T>();
-			Scene.collect(this, found);
-			return found.ToArray();
-		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
@@ -139,15 +121,11 @@ namespace UnityEngine
 		internal void attach(GameObject go) { _gameObject = go; name = go.name; }
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
-		public string tag { get { return _gameObject.tag; } }
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		private Transform _parent;
@@ -159,38 +137,26 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return _parent; }
-			set { SetParent(value); }
+			set
+			{
+				if (_parent != null) _parent.children.Remove(this);
+				_parent = value;
+				if (value != null) value.children.Add(this);
+				Scene.refresh(gameObject);
+			}
 		}
-		public void SetParent(Transform value)
-		{
-			if (_parent != null) _parent.children.Remove(this);
-			_parent = value;
-			if (value != null) value.children.Add(this);
-			Scene.refresh(gameObject);
-		}
-		public void SetParent(Transform value, bool worldPositionStays) { SetParent(value); }
 
 		public Vector3 position
 		{
 			get { return _parent == null ? localPosition : _parent.position + localPosition; }
 			set { localPosition = _parent == null ? value : value - _parent.position; }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-		public void Rotate(float x, float y, float z) { localEulerAngles = localEulerAngles + new Vector3(x, y, z); }
-		public void Rotate(Vector3 euler) { Rotate(euler.x, euler.y, euler.z); }
-
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string name)
+		public void Rotate(float x, float y, float z)
 		{
-			foreach (Transform child in children) {
-				if (child.gameObject.name == name) return child;
-			}
-			return null;
+			Vector3 euler = localRotation.eulerAngles + new Vector3(x, y, z);
+			localRotation = Quaternion.Euler(euler.x, euler.y, euler.z);
 		}
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		public void Rotate(Vector3 euler) { Rotate(euler.x, euler.y, euler.z); }
 	}
 
 	public class Behaviour : Component
@@ -222,16 +188,8 @@ namespace UnityEngine
 			return Engine.startCoroutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.stopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.stopCoroutines(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.stopCoroutines(this, c => c == routine); }
-		public void StopAllCoroutines() { Engine.stopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.invoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.cancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.cancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.isInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class Coroutine
@@ -255,10 +213,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 }

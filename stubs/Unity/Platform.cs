@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime;
-		public static int frameCount;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -62,7 +61,6 @@ namespace UnityEngine
 
 	public enum SystemLanguage { Korean, English, Japanese, Chinese, ChineseSimplified, ChineseTraditional, French, German, Spanish, Italian, Portuguese, Russian, Unknown }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public static class Application
 	{
@@ -88,13 +86,11 @@ namespace UnityEngine
 		}
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static bool isEditor { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static void Quit()
 		{
 			Engine.quitRequested = true;
 			Engine.onQuit();
 		}
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	// Kept in one JSON file under the persistent data path, written at every change.
@@ -120,9 +116,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return values.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value; Save(); }
-		public static int GetInt(string key, int defaultValue = 0) { string v; return values.TryGetValue(key, out v) ? int.Parse(v) : defaultValue; }
-		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(_file ?? Path.Combine(Application.persistentDataPath, "playerprefs.json"), JsonConvert.SerializeObject(values)); }
 	}

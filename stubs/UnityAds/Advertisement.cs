@@ -6,10 +6,8 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool isInitialized { get; private set; }
 		public static void Initialize(string gameId)
 		{
-			isInitialized = true;
 			Debug.Log("Unity Ads stand-in: initialised " + gameId);
 		}
 		public static bool IsReady() { return true; }

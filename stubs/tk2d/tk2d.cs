@@ -38,9 +38,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	private tk2dSpriteAnimationClip _clip;
 	private float _time;
 
-	public tk2dSpriteAnimationClip CurrentClip { get { return _clip; } }
-	public bool Playing { get { return _clip != null; } }
-
 	public void Play(string name)
 	{
 		_clip = new tk2dSpriteAnimationClip();

@@ -69,6 +69,12 @@ public abstract class GameTest : IDisposable
 		return launch();
 	}
 
+	// Runs without turning until the train has crashed at a corner and the next screen shows.
+	protected static void crash(MainGame game)
+	{
+		for (int i = 0; i < 40 && !game.resultPanel.activeSelf && !game.continuePopupUI.activeSelf; i++) Player.drive(game, 0.5f, false);
+	}
+
 	protected static void tap(string className, string methodName)
 	{
 		MonoBehaviour mb = Engine.findHandler(className);

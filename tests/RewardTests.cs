@@ -79,14 +79,21 @@ public class RewardTests : GameTest
 		Assert.Empty(Engine.errors);
 	}
 
-	[Fact]
-	public void theSlotSpinsAfterTheVideoPaysItsCoinsThenCountsDown()
+	// A run that crashes at its first corner, then the score page.
+	private static MainGame playToTheScorePage()
 	{
 		MainGame game = launchAfterTutorial(GameData.CONTROL_TYPE.BUTTON);
 		tap("MainUIManager", "onSelectStartButton");
-		Player.drive(game, 6f, false);
+		crash(game);
 		tap("ResultMissionPopupManager", "onSelectNextButton");
 		Engine.run(0.5f);
+		return game;
+	}
+
+	[Fact]
+	public void theSlotSpinsAfterTheVideoPaysItsCoinsThenCountsDown()
+	{
+		MainGame game = playToTheScorePage();
 		int coins = GameData.getInstance().playData.coinCount;
 		tap("RewardSlotButtonManager", "onSelectRewardSlotButton");
 		tap("RewardSlotPopupManager", "onSelectVideo");
@@ -107,10 +114,7 @@ public class RewardTests : GameTest
 	[Fact]
 	public void theResultVideoPays200Coins()
 	{
-		MainGame game = launchAfterTutorial(GameData.CONTROL_TYPE.BUTTON);
-		tap("MainUIManager", "onSelectStartButton");
-		Player.drive(game, 6f, false);
-		tap("ResultMissionPopupManager", "onSelectNextButton");
+		MainGame game = playToTheScorePage();
 		int coins = GameData.getInstance().playData.coinCount;
 		tap("ResultScorePopupManager", "onSelectVideButton");
 		Engine.run(1f);

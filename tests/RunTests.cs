@@ -12,12 +12,6 @@ public class RunTests : GameTest
 		Assert.True(score(game) >= target, "score " + score(game));
 	}
 
-	// Runs without turning until the train has crashed at a corner and the next screen shows.
-	private static void crash(MainGame game)
-	{
-		for (int i = 0; i < 40 && !game.resultPanel.activeSelf && !game.continuePopupUI.activeSelf; i++) Player.drive(game, 0.5f, false);
-	}
-
 	[Fact]
 	public void buttonRunTurnsAtCornersCollectsAndCrashesOnATurnWhereTheRailGoesOn()
 	{

@@ -69,6 +69,14 @@ public abstract class GameTest : IDisposable
 		return launch();
 	}
 
+	protected static int score(MainGame game) { return int.Parse(game.mainScoreLabel.text); }
+
+	protected static void driveUntilScore(MainGame game, int target)
+	{
+		for (int i = 0; i < 600 && score(game) < target; i++) Player.drive(game, 0.5f);
+		Assert.True(score(game) >= target, "score " + score(game));
+	}
+
 	// Runs without turning until the train has crashed at a corner and the next screen shows.
 	protected static void crash(MainGame game)
 	{

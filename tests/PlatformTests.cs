@@ -13,13 +13,11 @@ public class PlatformTests : GameTest
 		Engine.onDevice = call => calls += call + "\n";
 	}
 
-	private static int score(MainGame game) { return int.Parse(game.mainScoreLabel.text); }
-
 	private static void runTo(MainGame game, int target)
 	{
 		tap("MainUIManager", "onSelectStartButton");
-		for (int i = 0; i < 600 && score(game) < target; i++) Player.drive(game, 0.5f);
-		for (int i = 0; i < 40 && !game.continuePopupUI.activeSelf && !game.resultPanel.activeSelf; i++) Player.drive(game, 0.5f, false);
+		driveUntilScore(game, target);
+		crash(game);
 		if (game.continuePopupUI.activeSelf) tap("ContinueManager", "onSelectClose");
 		Engine.run(1f);
 	}

@@ -4,14 +4,6 @@ using Xunit;
 
 public class RunTests : GameTest
 {
-	private static int score(MainGame game) { return int.Parse(game.mainScoreLabel.text); }
-
-	private static void driveUntilScore(MainGame game, int target)
-	{
-		for (int i = 0; i < 600 && score(game) < target; i++) Player.drive(game, 0.5f);
-		Assert.True(score(game) >= target, "score " + score(game));
-	}
-
 	[Fact]
 	public void buttonRunTurnsAtCornersCollectsAndCrashesOnATurnWhereTheRailGoesOn()
 	{

@@ -87,19 +87,13 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
+	// Saved games are always on here.
 	public class PlayGamesClientConfiguration
 	{
-		public bool savedGames;
 		public class Builder
 		{
-			private bool _savedGames;
-			public Builder EnableSavedGames() { _savedGames = true; return this; }
-			public PlayGamesClientConfiguration Build()
-			{
-				PlayGamesClientConfiguration c = new PlayGamesClientConfiguration();
-				c.savedGames = _savedGames;
-				return c;
-			}
+			public Builder EnableSavedGames() { return this; }
+			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
 		}
 	}
 

@@ -36,9 +36,8 @@ namespace StandIn
 		// Frames counted, not timed (the host's piped-in sessions, tests): a coroutine that waits for a
 		// WWW resumes on the frame after the answer has come, however long it took.
 		public static bool waitForNetwork;
-		// Application.Quit.
+		// Application.Quit (the host ends on it).
 		public static bool quitRequested;
-		public static Action onQuit = () => { };
 
 		// Runs one frame of the given length: Start, Update, Invoke timers, coroutines, then destroys.
 		public static void step(float deltaTime)

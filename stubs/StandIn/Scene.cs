@@ -106,7 +106,7 @@ namespace StandIn
 			go.transform.localScale = source.transform.localScale;
 			go.transform.localRotation = source.transform.localRotation;
 			if (parent != null) {
-				typeof(Transform).GetField("_parent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go.transform, parent);
+				go.transform._parent = parent;
 				parent.children.Add(go.transform);
 			}
 			map[source] = go;
@@ -116,16 +116,11 @@ namespace StandIn
 				Component copy = (Component)Activator.CreateInstance(c.GetType());
 				copy.attach(go);
 				go.components.Add(copy);
-				if (c is Behaviour) setEnabledSilently((Behaviour)copy, ((Behaviour)c).enabled);
+				if (c is Behaviour) ((Behaviour)copy)._enabled = ((Behaviour)c).enabled;
 				map[c] = copy;
 			}
 			foreach (Transform child in source.transform.children) cloneTree(child.gameObject, go.transform, map);
 			return go;
-		}
-
-		private static void setEnabledSilently(Behaviour b, bool value)
-		{
-			typeof(Behaviour).GetField("_enabled", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(b, value);
 		}
 
 		internal static IEnumerable<FieldInfo> inspectorFields(Type type)

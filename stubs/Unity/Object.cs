@@ -128,7 +128,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
-		private Transform _parent;
+		internal Transform _parent;
 
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
@@ -161,7 +161,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		private bool _enabled = true;
+		internal bool _enabled = true;
 		public bool enabled
 		{
 			get { return _enabled; }

@@ -89,7 +89,6 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Engine.quitRequested = true;
-			Engine.onQuit();
 		}
 	}
 

@@ -17,12 +17,7 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		Engine.onShow = show;
-		Engine.onShown = (go, shown) => {
-			if ((Engine.isSceneObject(go) || go.name.EndsWith("(Clone)")) && _panelName.IsMatch(go.name)) Console.WriteLine((shown ? "[shown] " : "[hidden] ") + go.name);
-		};
-		Engine.onDevice = call => Console.WriteLine("[device] " + call);
-		Engine.onError = e => Console.WriteLine("Exception: " + e);
+		print();
 		if (Environment.GetEnvironmentVariable("INFINITE_TRAIN_DEBUG") != null) Engine.onLog = text => Console.WriteLine("[log] " + text);
 		Engine.onAdded = wire;
 
@@ -67,6 +62,21 @@ public static class Program
 		return 0;
 	}
 
+	// What a player would see change, printed: labels, clips and pictures, popups and panels shown or
+	// hidden, the train's waits, and the calls that reach the device.
+	public static void print()
+	{
+		Engine.onShow = show;
+		Engine.onShown = (go, shown) => {
+			if ((Engine.isSceneObject(go) || go.name.EndsWith("(Clone)")) && _panelName.IsMatch(go.name)) Console.WriteLine((shown ? "[shown] " : "[hidden] ") + go.name);
+			// In button control, the button the waiting train shows (tutorial, revive, end of a dash).
+			Match button = Regex.Match(go.name, "^controlButton(Left|Right|Up)Touch$");
+			if (shown && button.Success) Console.WriteLine("[rail] waiting: tap MainGame.on" + button.Groups[1].Value + "Button");
+		};
+		Engine.onDevice = call => Console.WriteLine("[device] " + call);
+		Engine.onError = e => Console.WriteLine("Exception: " + e);
+	}
+
 	private static readonly Dictionary<string, string> _shownStem = new Dictionary<string, string>();
 
 	// A label's text, each time; a clip played, and a sprite of the scene's own objects, when it turns to
@@ -81,15 +91,20 @@ public static class Program
 			Console.WriteLine(c.name + " [TweenColor]: " + text);
 			return;
 		}
+		// The way the train goes, as its picture faces: up, or left (mirrored: right).
+		Match facing = Regex.Match(text, "^train_.+_(up|left)[0-9]*$");
+		MonoBehaviour hero = facing.Success ? Engine.findHandler("HeroManager") : null;
+		if (hero != null && hero.gameObject == c.gameObject) _heading = facing.Groups[1].Value == "up" ? "up" : c.transform.localScale.x < 0 ? "right" : "left";
 		if (!(c is tk2dSpriteAnimator) && !Engine.isSceneObject(c.gameObject)) return;
 		string stem = Regex.Replace(text, "[0-9]+", "");
 		string key = c.name + "/" + c.GetType().Name;
 		string last;
-		if (_shownStem.TryGetValue(key, out last) && last == stem) return;
+		// The hint of a train that waits (tutorial, revive, end of a dash): the way, and the button for it,
+		// each time, the same as the last one too.
+		Match hint = Regex.Match(text, "^slide_(up|left|right)$");
+		if (!hint.Success && _shownStem.TryGetValue(key, out last) && last == stem) return;
 		_shownStem[key] = stem;
 		Console.WriteLine(c.name + " [" + c.GetType().Name + "]: " + text);
-		// The hint of a train that waits (tutorial, revive, end of a dash): the way, and the button for it.
-		Match hint = Regex.Match(text, "^slide_(up|left|right)$");
 		if (hint.Success) Console.WriteLine("[rail] waiting: " + hint.Groups[1].Value + " (turn " + turnFor(hint.Groups[1].Value) + ")");
 	}
 
@@ -99,8 +114,8 @@ public static class Program
 		return (_heading == "up" ? way == "right" : _heading == "left") ? "right" : "left";
 	}
 
-	private static readonly HashSet<string> _cornersShown = new HashSet<string>();
-	private static Vector3 _heroAt;
+	// The corners the train is on: each is hinted as the train comes onto it, each time it does.
+	private static HashSet<string> _cornersShown = new HashSet<string>();
 	private static string _heading = "up";
 
 	// The rail as a player sees it: the corner the train has come onto and the way it turns, or the
@@ -109,14 +124,16 @@ public static class Program
 	{
 		MonoBehaviour hero = Engine.findHandler("HeroManager");
 		if (hero == null || !hero.isActiveAndEnabled) return;
-		Vector3 move = hero.transform.localPosition - _heroAt;
-		_heroAt = hero.transform.localPosition;
-		if (move.magnitude > 0.1f && move.magnitude < 2f) _heading = Math.Abs(move.x) > Math.Abs(move.y) ? (move.x < 0 ? "left" : "right") : "up";
+		Vector3 heroAt = hero.transform.localPosition;
 		List<tk2dSprite> rails = Engine.findAll<tk2dSprite>().FindAll(r => r.gameObject.activeInHierarchy && r.spriteName.StartsWith("rail_"));
+		HashSet<string> shown = _cornersShown;
+		_cornersShown = new HashSet<string>();
 		foreach (tk2dSprite rail in rails) {
 			Match piece = Regex.Match(rail.spriteName, "^rail_[a-z]+_(link_)?(lu|ru|ul|ur|lr)$");
-			if (!piece.Success || Vector3.Distance(rail.transform.localPosition, _heroAt) > 0.3f * GameData.BLOCK_WIDTH) continue;
-			if (!_cornersShown.Add(rail.spriteName + rail.transform.localPosition)) continue;
+			if (!piece.Success || Vector3.Distance(rail.transform.localPosition, heroAt) > 0.3f * GameData.BLOCK_WIDTH) continue;
+			string corner = rail.spriteName + rail.transform.localPosition;
+			_cornersShown.Add(corner);
+			if (shown.Contains(corner)) continue;
 			string way = letterWay(piece.Groups[2].Value[1]);
 			if (piece.Groups[1].Success) {
 				tk2dSprite end = rails.Find(r => Regex.IsMatch(r.spriteName, "_end_[ulr]$") && Vector3.Distance(r.transform.localPosition, rail.transform.localPosition) < 1.3f * GameData.BLOCK_WIDTH);
@@ -160,12 +177,12 @@ public static class Program
 		List<GameObject> rails = game.mainTrainPanel.GetComponent<MainTrainManager>().mainBlockList;
 		for (int i = 0; i < 10; i++) rails.Add(Placeholders.blank("rail", game.mainTrainPanel));
 		// The train screen's gear gauge (5 gears at most) and its tail cells, and the collection cell's
-		// tails: one for each tail a train has at most in the game's data. The collection, a popup the
-		// game shows, starts hidden.
+		// tails: one for each tail a train has at most in the game's data.
 		int tails = 0;
 		foreach (GameData.TailInfo tail in GameData.getInstance().tailInfoDic.Values) tails = Math.Max(tails, tail.sequence);
 		CharacterSelectManager trains = menu.characterSelectUI.GetComponent<CharacterSelectManager>();
-		menu.collectionUI.SetActive(false);
+		// Popups that the game shows and that are not named as popups start hidden, as the scene has them.
+		foreach (GameObject popup in new[] { menu.collectionUI, game.reviewPanel, game.rewardPanel, game.rewardSlotUI, game.unlockPanel }) popup.SetActive(false);
 		CollectionCellManager cell = menu.collectionUI.GetComponent<CollectionManager>().cellPrefab.GetComponent<CollectionCellManager>();
 		for (int i = 0; i < 5; i++) trains.speedGearList.Add(Placeholders.blank("speedGear", menu.characterSelectUI));
 		for (int i = 0; i < tails; i++) {
@@ -224,7 +241,7 @@ public static class Program
 	}
 
 	// Runs one command; true when it was input that a frame must follow.
-	private static bool run(string command)
+	public static bool run(string command)
 	{
 		if (command == "" || command.StartsWith("#")) return false;
 		string[] words = command.Split(new[] { ' ' }, 2);
@@ -270,24 +287,34 @@ public static class Program
 	private static Vector2 _lastTouch;
 
 	// A button wired in the scene: the public handler on the live component of that class, the active
-	// one where there are several.
+	// one where there are several, or the Nth active one (Class#N.method, in the order they were made);
+	// a number after the handler is its int argument (Class.method N).
 	private static void tap(string target)
 	{
-		int dot = target.LastIndexOf('.');
-		string className = dot > 0 ? target.Substring(0, dot) : target;
-		string methodName = target.Substring(dot + 1);
-		MonoBehaviour component = Engine.findHandler(className);
-		if (component == null) {
-			Console.WriteLine("no " + className + " in the scene");
+		Match words = Regex.Match(target, @"^(\w+)(?:#(\d+))?\.(\w+)(?: +(-?\d+))?$");
+		if (!words.Success) {
+			Console.WriteLine("tap Class.method, Class#N.method or Class.method ARG");
 			return;
 		}
-		MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+		string className = words.Groups[1].Value;
+		MonoBehaviour component = Engine.findHandler(className);
+		if (words.Groups[2].Success) {
+			List<MonoBehaviour> active = Engine.findAll<MonoBehaviour>().FindAll(mb => mb.GetType().Name == className && mb.isActiveAndEnabled);
+			int place = int.Parse(words.Groups[2].Value);
+			component = place >= 1 && place <= active.Count ? active[place - 1] : null;
+		}
+		if (component == null) {
+			Console.WriteLine("no " + className + (words.Groups[2].Success ? "#" + words.Groups[2].Value : "") + " in the scene");
+			return;
+		}
+		object[] args = words.Groups[4].Success ? new object[] { int.Parse(words.Groups[4].Value) } : new object[0];
+		MethodInfo method = component.GetType().GetMethod(words.Groups[3].Value, BindingFlags.Instance | BindingFlags.Public, null, args.Length == 0 ? Type.EmptyTypes : new[] { typeof(int) }, null);
 		if (method == null) {
 			Console.WriteLine("no handler " + target);
 			return;
 		}
 		try {
-			method.Invoke(component, null);
+			method.Invoke(component, args);
 		} catch (TargetInvocationException e) {
 			Console.WriteLine("Exception: " + e.InnerException);
 		}

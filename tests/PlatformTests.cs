@@ -49,6 +49,7 @@ public class PlatformTests : GameTest
 		SaveData.getInstance().setData(SaveData.SAVE_DATA.PLAY_COUNT, "15");
 		SaveData.getInstance().updateSaveData();
 		MainGame game = launchAfterTutorial(GameData.CONTROL_TYPE.BUTTON);
+		Assert.False(game.reviewPanel.activeSelf);
 		runTo(game, 300);
 		Assert.True(game.reviewPanel.activeSelf);
 		tap("ReviewPopupManager", "moveReviewPage");

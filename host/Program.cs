@@ -171,6 +171,8 @@ public static class Program
 		menu.mainTrainPanel = game.mainTrainPanel;
 		UnityEngine.Object.Destroy(menu.mainTitle);
 		menu.mainTitle = game.mainTitle.gameObject;
+		// A popup that the scene places beside the main menu, not in it: the PvP result shows over the match.
+		menu.pvpResultUI.transform.parent = null;
 		// A script that the scene holds on an object the game only shows: the gem shop.
 		game.gemShopUI.AddComponent<GemShopManager>();
 		// The main screen's rail: MainTrainManager.updateRailList names one sprite for each of its 10 pieces.

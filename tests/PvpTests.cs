@@ -123,6 +123,39 @@ public class PvpTests : GameTest
 	}
 
 	[Fact]
+	public void anOpponentWhoLeavesAMatchLosesByForfeitEachTimeInOneGame()
+	{
+		SaveData.getInstance().initSaveData();
+		SaveData.getInstance().setData(SaveData.SAVE_DATA.PVP_TICKET, "2");
+		SaveData.getInstance().updateSaveData();
+		MainGame game = openTurnbase();
+		GPGSManager gpgs = GPGSManager.getInstance();
+		PvpResultPopupManager result = game.mainPanel.GetComponent<MainUIManager>().pvpResultUI.GetComponent<PvpResultPopupManager>();
+		int coins = GameData.getInstance().playData.coinCount;
+		for (int match = 1; match <= 2; match++) {
+			if (match == 2) {
+				tap("MainUIManager", "onSelectPvpButton");
+				tap("PvpSelectPopupManager", "onSelectTurnbase");
+			}
+			tap("PvpPopupManager", "onSelectWorldMatchEasyButton");
+			game.setActiveGPGS(true);
+			gpgs.setPvpState(GPGSManager.PVP_STATE.READY_GAME);
+			gpgs.connectStepList[(int)GPGSManager.PVP_STATE.READY_GAME][GPGSManager.REQUEST_STATE.RECEIVE_OK] = true;
+			gpgs.connectStepList[(int)GPGSManager.PVP_STATE.READY_GAME][GPGSManager.REQUEST_STATE.SEND_OK] = true;
+			Engine.run(0.6f);
+			Assert.False(game.mainPanel.activeSelf);
+			gpgs.disconnectEnemy();
+			Assert.True(result.gameObject.activeInHierarchy);
+			Assert.Equal("ui_pvp_text_out", result.enemyResult.spriteName);
+			Assert.Equal(coins + 50 * match, GameData.getInstance().playData.coinCount);
+			Assert.Equal(match.ToString(), SaveData.getInstance().getData(SaveData.SAVE_DATA.PVP_WIN_COUNT));
+			tap("PvpResultPopupManager", "onSelectHome");
+			Engine.run(0.5f);
+		}
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void theWinnerGets50CoinsAndAWinTheLoserALossAndWinsRaiseTheTier()
 	{
 		MainGame game = launch();

@@ -81,7 +81,11 @@ namespace GooglePlayGames
 			try {
 				return new TcpClient("localhost", port);
 			} catch (SocketException) {
-				Relay.start(port);
+				// None answers: start one, unless the other game has just started its own; then join that.
+				try {
+					Relay.start(port);
+				} catch (SocketException) {
+				}
 				return new TcpClient("localhost", port);
 			}
 		}

@@ -98,6 +98,9 @@ public class PlatformTests : GameTest
 			Engine.run(1f);
 		}
 		Assert.Contains("unityCallShowInterstitial", calls);
+		tap("MainUIManager", "onSelectMissionButton");
+		tap("MissionCellManager", "showVideoAds");
+		Assert.Contains("activity.unityCallSendFirebase(ads, video, mission)\nactivity.unityCallSendGoogleAnalytics(ads, video, mission)", calls);
 		Assert.Empty(Engine.errors);
 	}
 }

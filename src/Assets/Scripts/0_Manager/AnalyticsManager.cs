@@ -95,7 +95,7 @@ public class AnalyticsManager
 
     private void _sendFirebase(string category, string action, string label)
     {
-
+        PluginManager.getInstance().sendFirebase(category, action, label);
     }
 
     public void sendFirebase(ANALYTICS_CATEGORY category, ANALYTICS_ACTION action, ANALYTICS_LABEL label)

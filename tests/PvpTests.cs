@@ -27,6 +27,16 @@ public class PvpTests : GameTest
 		tap("PvpPopupManager", "onSelectFriendMatchButton");
 	}
 
+	// A step of the handshake, sent and answered by the other game.
+	private static void handshake(GPGSManager.PVP_STATE state)
+	{
+		GPGSManager gpgs = GPGSManager.getInstance();
+		gpgs.setPvpState(state);
+		gpgs.connectStepList[(int)state][GPGSManager.REQUEST_STATE.RECEIVE_OK] = true;
+		gpgs.connectStepList[(int)state][GPGSManager.REQUEST_STATE.SEND_OK] = true;
+		Engine.run(0.6f);
+	}
+
 	private static void receive(string json)
 	{
 		GPGSManager.getInstance().OnRealTimeMessageReceived(true, "other", Encoding.Default.GetBytes(json));
@@ -85,10 +95,7 @@ public class PvpTests : GameTest
 			gpgs.enemyInfo.randomCount = theirs;
 			GameData.getInstance().playData.pvpWinCount = myWins;
 			gpgs.enemyInfo.winCount = theirWins;
-			gpgs.setPvpState(GPGSManager.PVP_STATE.CHECK_FIRST);
-			gpgs.connectStepList[(int)GPGSManager.PVP_STATE.CHECK_FIRST][GPGSManager.REQUEST_STATE.RECEIVE_OK] = true;
-			gpgs.connectStepList[(int)GPGSManager.PVP_STATE.CHECK_FIRST][GPGSManager.REQUEST_STATE.SEND_OK] = true;
-			Engine.run(0.6f);
+			handshake(GPGSManager.PVP_STATE.CHECK_FIRST);
 		};
 		check(5, 3, 0, 0);
 		Assert.True(gpgs.playerInfo.isFirst);
@@ -112,10 +119,7 @@ public class PvpTests : GameTest
 		Assert.True(pvp(game).pvpMatchPanel.activeSelf);
 		GPGSManager gpgs = GPGSManager.getInstance();
 		game.setActiveGPGS(true);
-		gpgs.setPvpState(GPGSManager.PVP_STATE.READY_GAME);
-		gpgs.connectStepList[(int)GPGSManager.PVP_STATE.READY_GAME][GPGSManager.REQUEST_STATE.RECEIVE_OK] = true;
-		gpgs.connectStepList[(int)GPGSManager.PVP_STATE.READY_GAME][GPGSManager.REQUEST_STATE.SEND_OK] = true;
-		Engine.run(0.6f);
+		handshake(GPGSManager.PVP_STATE.READY_GAME);
 		Assert.Equal("1", SaveData.getInstance().getData(SaveData.SAVE_DATA.PVP_TICKET));
 		Assert.True(game.gameTopUI.activeSelf);
 		gpgs.leaveRoom();
@@ -139,10 +143,7 @@ public class PvpTests : GameTest
 			}
 			tap("PvpPopupManager", "onSelectWorldMatchEasyButton");
 			game.setActiveGPGS(true);
-			gpgs.setPvpState(GPGSManager.PVP_STATE.READY_GAME);
-			gpgs.connectStepList[(int)GPGSManager.PVP_STATE.READY_GAME][GPGSManager.REQUEST_STATE.RECEIVE_OK] = true;
-			gpgs.connectStepList[(int)GPGSManager.PVP_STATE.READY_GAME][GPGSManager.REQUEST_STATE.SEND_OK] = true;
-			Engine.run(0.6f);
+			handshake(GPGSManager.PVP_STATE.READY_GAME);
 			Assert.False(game.mainPanel.activeSelf);
 			gpgs.disconnectEnemy();
 			Assert.True(result.gameObject.activeInHierarchy);

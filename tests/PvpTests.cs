@@ -8,9 +8,13 @@ public class PvpTests : GameTest
 {
 	private static PvpPopupManager pvp(MainGame game) { return game.mainPanel.GetComponent<MainUIManager>().pvpUI.GetComponent<PvpPopupManager>(); }
 
-	private static MainGame openTurnbase()
+	// The turn-based PvP popup, with the PvP tickets saved before the launch.
+	private static MainGame openTurnbase(int tickets = 0)
 	{
 		Environment.SetEnvironmentVariable("INFINITE_TRAIN_RELAY_PORT", "18491");
+		SaveData.getInstance().initSaveData();
+		SaveData.getInstance().setData(SaveData.SAVE_DATA.PVP_TICKET, tickets.ToString());
+		SaveData.getInstance().updateSaveData();
 		MainGame game = launch();
 		Engine.run(1f);
 		tap("MainUIManager", "onSelectPvpButton");
@@ -111,10 +115,7 @@ public class PvpTests : GameTest
 	[Fact]
 	public void aWorldMatchUsesItsTicketWhenTheGameStarts()
 	{
-		SaveData.getInstance().initSaveData();
-		SaveData.getInstance().setData(SaveData.SAVE_DATA.PVP_TICKET, "2");
-		SaveData.getInstance().updateSaveData();
-		MainGame game = openTurnbase();
+		MainGame game = openTurnbase(2);
 		tap("PvpPopupManager", "onSelectWorldMatchEasyButton");
 		Assert.True(pvp(game).pvpMatchPanel.activeSelf);
 		GPGSManager gpgs = GPGSManager.getInstance();
@@ -129,10 +130,7 @@ public class PvpTests : GameTest
 	[Fact]
 	public void anOpponentWhoLeavesAMatchLosesByForfeitEachTimeInOneGame()
 	{
-		SaveData.getInstance().initSaveData();
-		SaveData.getInstance().setData(SaveData.SAVE_DATA.PVP_TICKET, "2");
-		SaveData.getInstance().updateSaveData();
-		MainGame game = openTurnbase();
+		MainGame game = openTurnbase(2);
 		GPGSManager gpgs = GPGSManager.getInstance();
 		PvpResultPopupManager result = game.mainPanel.GetComponent<MainUIManager>().pvpResultUI.GetComponent<PvpResultPopupManager>();
 		int coins = GameData.getInstance().playData.coinCount;

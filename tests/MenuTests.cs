@@ -183,6 +183,24 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void aFinishedSetStartsTheNextAtItsFirstDayEvenAfterAQuitBeforeTheClaim()
+	{
+		SaveData.getInstance().initSaveData();
+		SaveData.getInstance().setData(SaveData.SAVE_DATA.ATTEND_COUNT, "16");
+		SaveData.getInstance().updateSaveData();
+		launch();
+		Assert.Equal(1, GameData.getInstance().playData.attendSetCount);
+		Assert.Equal(0, GameData.getInstance().playData.attendCount);
+
+		restart();
+		launch();
+		Assert.True(Engine.findAll<AttendPopupManager>()[0].gameObject.activeSelf);
+		Assert.Equal(1, GameData.getInstance().playData.attendSetCount);
+		Assert.Equal(0, GameData.getInstance().playData.attendCount);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void theSystemLanguagePicksTextsAndTitle()
 	{
 		Environment.SetEnvironmentVariable("INFINITE_TRAIN_LANGUAGE", "Korean");

@@ -129,6 +129,10 @@ public class SettingTests : GameTest
 		Engine.onDevice = call => calls += call + "\n";
 		try {
 			MainGame game = launch();
+			int timedOut = 0;
+			game.showConnectPanel("loading", 1f, () => timedOut++);
+			Engine.run(1.5f);
+			Assert.False(game.connectPanel.activeSelf);
 			tap("MainUIManager", "onSelectCoinShop");
 			Assert.True(game.coinShopUI.activeSelf);
 			tap("CoinShopManager", "onSelectItem1");
@@ -137,6 +141,7 @@ public class SettingTests : GameTest
 			Assert.Contains("unityCallBuyItem", calls);
 			Assert.Contains(LanguageManager.getInstance().getTranslateMessage(GameData.TRANSLATE_MESSAGE_TYPE.PURCHASE_FAILED), calls);
 			Assert.Equal(100, GameData.getInstance().playData.coinCount);
+			Assert.Equal(1, timedOut);
 			tap("CoinShopManager", "onSelectClose");
 
 			tap("MainUIManager", "onSelectGemShop");

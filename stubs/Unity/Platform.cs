@@ -152,6 +152,7 @@ namespace UnityEngine
 		public static TouchScreenKeyboard current;
 		public string text;
 		public bool done;
+		public bool wasCanceled;
 		public bool active = true;
 		public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default); }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type)

@@ -122,6 +122,7 @@ public class CollectionCellManager : MonoBehaviour
             sprName = _trainLockName;
             cellLock.SetActive(true);
             _isLock = true;
+            isCompleteTrain = false;
         }
         
         train.GetComponent<UISprite>().spriteName = sprName;

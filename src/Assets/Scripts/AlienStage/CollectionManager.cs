@@ -142,10 +142,10 @@ public class CollectionManager : MonoBehaviour
                     _cellList[i].SetActive(true);
                     _cellList[i].GetComponent<CollectionCellManager>().cellOff();
                     _cellList[i].GetComponent<CollectionCellManager>().updateCollectionCell();
+                    cellPanelSize += COLLECTION_CELL_SIZE;
                 } else {
                     _cellList[i].SetActive(false);
                 }
-                cellPanelSize += COLLECTION_CELL_SIZE;
             }
         } else {
             normalTap.GetComponent<UISprite>().spriteName = "ui_collection_button_normal_off";
@@ -156,10 +156,10 @@ public class CollectionManager : MonoBehaviour
                     _cellList[i].SetActive(true);
                     _cellList[i].GetComponent<CollectionCellManager>().cellOff();
                     _cellList[i].GetComponent<CollectionCellManager>().updateCollectionCell();
+                    cellPanelSize += COLLECTION_CELL_SIZE;
                 } else {
                     _cellList[i].SetActive(false);
                 }
-                cellPanelSize += COLLECTION_CELL_SIZE;
             }
         }
    

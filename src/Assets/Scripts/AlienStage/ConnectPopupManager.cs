@@ -73,6 +73,8 @@ public class ConnectPopupManager : MonoBehaviour
         connectLabel.text = text;
         
         _isShowTime = false;
+        _nowShowTime = 0;
+        _completeShowTime = null;
         if(showTime > 0) {
             _isShowTime = true;
             _showTime = showTime;

@@ -28,6 +28,8 @@ public class ReviewPopupManager : MonoBehaviour {
 
 	public void moveReviewPage() {
 		GameData.getInstance().playData.reviewPopupCount = 9;
+		SaveData.getInstance().setData(SaveData.SAVE_DATA.REVIEW_POPUP_COUNT, GameData.getInstance().playData.reviewPopupCount.ToString());
+		SaveData.getInstance().updateSaveData();
 		PluginManager.getInstance().moveReviewPage();
 
 		onClose();

@@ -128,6 +128,7 @@ public class AttendPopupManager : MonoBehaviour {
                 GameData.getInstance().playData.attendSetCount++;
                 GameData.getInstance().playData.attendCount = 0;
                 SaveData.getInstance().setData(SaveData.SAVE_DATA.ATTEND_SET_COUNT, GameData.getInstance().playData.attendSetCount.ToString() );
+                SaveData.getInstance().setData(SaveData.SAVE_DATA.ATTEND_COUNT, GameData.getInstance().playData.attendCount.ToString() );
                 SaveData.getInstance().updateSaveData();
             }
             else

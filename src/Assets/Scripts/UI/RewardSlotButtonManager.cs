@@ -65,7 +65,7 @@ public class RewardSlotButtonManager : MonoBehaviour
 
 	public void initRewardSlotButton(System.Action completeCloseSlotPopup)
 	{
-		float currentTime = (Time.time-GameData.getInstance().startTimeSlot);
+		float currentTime = (GameData.getInstance().getCurrentTime()-GameData.getInstance().startTimeSlot)/1000L;
 		float rewardVideoTime = GameData.getInstance().getRewardVideoTime(GameData.getInstance().slotRewardCount);
 
 		_completeCloseSlotPopup = completeCloseSlotPopup;

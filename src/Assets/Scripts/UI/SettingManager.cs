@@ -107,7 +107,7 @@ public class SettingManager : MonoBehaviour
 		_inputText = _keyboard.text;
 		_isOpenKeyboard = false;
 		
-		if(_inputText.Length == 8)
+		if(_inputText.Length == 8 && !_keyboard.wasCanceled)
 		{
 			if(_isRegisterCouponHandler == false)
 			{

@@ -148,6 +148,7 @@ public class CharacterSelectManager : MonoBehaviour
         selectButtonSalePanel.SetActive(false);
         buyButton.SetActive(false);
         rareText.SetActive(false);
+        lockRareText.SetActive(false);
         _isLockSelect = false;
         GameObject tailObject = GameData.getInstance().getMainGame().getMainUI(GameData.MAIN_UI.MAIN_TRAIN).GetComponent<MainTrainManager>().mainTailObject;
         GameData.getInstance().getMainGame().getMainUI(GameData.MAIN_UI.MAIN_TRAIN).GetComponent<MainTrainManager>().moveRightTrainObject();

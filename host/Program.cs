@@ -260,7 +260,13 @@ public static class Program
 			break;
 		case "touch":
 			string[] xy = arg.Split(' ');
-			Vector2 at = new Vector2(float.Parse(xy[0]), float.Parse(xy[1]));
+			float x = 0, y = 0;
+			if (xy.Length != 2 || !float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+				|| !float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y)) {
+				Console.WriteLine("touch X Y: two numbers");
+				break;
+			}
+			Vector2 at = new Vector2(x, y);
 			Input.setTouch(0, at, _touching ? TouchPhase.Moved : TouchPhase.Began);
 			_touching = true;
 			_lastTouch = at;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using StandIn;
 using UnityEngine;
@@ -74,6 +75,15 @@ public class PvpTests : GameTest
 		Assert.Equal(GPGSManager.PVP_STATE.INSERT_ROOM, GPGSManager.getInstance().pvpData.pvpState);
 		receive("{\"reqtype\":\"0\",\"type\":\"1\",\"train\":\"shark\",\"win\":\"7\",\"lose\":\"2\",\"userid\":\"u2\",\"name\":\"rival\"}");
 		Assert.Equal(GameData.TRAIN_ID.shark, GPGSManager.getInstance().enemyInfo.trainID);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			GPGSManager.getInstance().setPvpState(GPGSManager.PVP_STATE.READY_GAME);
+			receive("{\"reqtype\":\"0\",\"type\":\"4\",\"stage\":\"3\",\"speed\":\"1.5\"}");
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal(1.5f, GPGSManager.getInstance().pvpData.stageSpeed);
 		GPGSManager.getInstance().leaveRoom();
 		Assert.Equal(7, GPGSManager.getInstance().enemyInfo.winCount);
 		Assert.Equal("rival", pvp(game).pvpMatchPanel.GetComponent<PvpPopupMatchManager>().enemyNameLabel.text);

@@ -182,7 +182,7 @@ public class GPGSManager : RealTimeMultiplayerListener
         if (!GameData.getInstance().playData.isUpdatePvpInterstitial)
         {
             GameData.getInstance().playData.pvpInterstitialStartTime = Time.time;
-            GameData.getInstance().playData.isUpdatePvpInterstitial = false;
+            GameData.getInstance().playData.isUpdatePvpInterstitial = true;
         }
         _isInitConnectTime = false;
         _checkDisconnectTime = 0.0f;
@@ -337,7 +337,7 @@ public class GPGSManager : RealTimeMultiplayerListener
                     playerInfo.stageSpeed = stageSpeed;
                 }
                 stage = stageLevel.ToString();
-                speed = stageSpeed.ToString();
+                speed = stageSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 pvpGameData.stageLevel = stageLevel;
                 pvpGameData.stageSpeed = stageSpeed;
 
@@ -348,7 +348,7 @@ public class GPGSManager : RealTimeMultiplayerListener
         if (stage == String.Empty)
         {
             stage = "1";
-            speed = GameData.getInstance().getStageModeSpeed(GameData.MODE_STAGE_ID.STAGE_1).ToString();
+            speed = GameData.getInstance().getStageModeSpeed(GameData.MODE_STAGE_ID.STAGE_1).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         data["reqtype"] = reqType;
@@ -764,7 +764,7 @@ public class GPGSManager : RealTimeMultiplayerListener
                     if (playerInfo.isClear == null && enemyInfo.isClear == null)
                     {
                         _pvpData.stageLevel = Convert.ToInt32(stage);
-                        _pvpData.stageSpeed = Convert.ToSingle(speed);
+                        _pvpData.stageSpeed = Convert.ToSingle(speed, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     Debug.Log("GPGS RECEIVE READY GAME   STAGE = " + stage + "   SPEED = " + speed);
                 }

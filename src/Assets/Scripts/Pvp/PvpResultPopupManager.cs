@@ -188,6 +188,8 @@ public class PvpResultPopupManager : MonoBehaviour {
             {
                 playerResult.spriteName = "ui_pvp_text_draw";
                 enemyResult.spriteName = "ui_pvp_text_draw";
+                playerRewardLabel.text = "0";
+                enemyRewardLabel.text = "0";
 
             }
             else if (GPGSManager.getInstance().pvpData.isWin)

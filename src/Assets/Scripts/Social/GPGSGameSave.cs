@@ -25,7 +25,7 @@ public class GPGSGameSave : MonoBehaviour {
 
 		if(_gameSave == null) {
 
-			_gameSave = new GPGSGameSave();
+			_gameSave = new GameObject("GPGSGameSave").AddComponent<GPGSGameSave>();
 		}
 
 		return _gameSave;

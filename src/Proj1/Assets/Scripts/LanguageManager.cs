@@ -299,7 +299,7 @@ public class LanguageManager {
 			"Sei stato disconnesso.", 
 			"Соединение былО разорвано.", 
 			"Ihre Verbindung wurde unterbrochen.", 
-			"Opponent has left the game.", 
+			"Te has desconectado.", 
 			"Você foi desconectado."
 		};
 		

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -153,6 +154,30 @@ public class RunTests : GameTest
 		tap("SpeedLeverManager", "onPressLever");
 		Assert.True(lever.leverMax.activeSelf);
 		Player.drive(game, 5f);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void thePoolHandsOutAFreeObjectBeforeItsLastPlaceAndAfterARemoval()
+	{
+		launch();
+		ObjectPoolManager pool = ObjectPoolManager.getInstance();
+		ObjectPoolManager.OBJECT_TYPE type = ObjectPoolManager.OBJECT_TYPE.PVP_TICKET;
+		pool.removeObject(type);
+		List<MemoryPoolObject> objects = new List<MemoryPoolObject>();
+		for (int i = 0; i < 4; i++) {
+			objects.Add(new GameObject("ticket" + i).AddComponent<MemoryPoolObject>());
+			pool.setObject(type, objects[i].gameObject);
+		}
+		for (int i = 0; i < 3; i++) pool.getObject(type).GetComponent<MemoryPoolObject>().setUse();
+		objects[3].setUse();
+		objects[0].setUse(false);
+		Assert.Same(objects[0].gameObject, pool.getObject(type));
+
+		pool.resetObjectList(type);
+		for (int i = 0; i < 3; i++) pool.getObject(type).GetComponent<MemoryPoolObject>().setUse();
+		pool.removeObject(type, 2);
+		Assert.Same(objects[3].gameObject, pool.getObject(type));
 		Assert.Empty(Engine.errors);
 	}
 

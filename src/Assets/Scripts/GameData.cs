@@ -4058,7 +4058,7 @@ public class GameData : Singleton<GameData>
         }
         else if (score >= 5000 && score < 10000)
         {
-            text = "5,000~5,999";
+            text = "5,000~9,999";
         }
         else
         {
@@ -4128,7 +4128,7 @@ public class GameData : Singleton<GameData>
     {
         int[] maxExpArray = new int[] { 40, 50, 60, 70, 80, 90, 100, 110, 120, 130, 145, 160, 175, 190, 205, 220, 235, 250, 265, 280, 320, 340, 360, 400, 420, 440, 460 };
 
-        if (level >= maxExpArray.Length)
+        if (level > maxExpArray.Length)
         {
             return 480;
         }
@@ -4246,14 +4246,14 @@ public class GameData : Singleton<GameData>
 
     public void checkRefreshBanner()
     {
-        float nowTime = Time.deltaTime - getInstance().bannerRefreshTime;
+        float nowTime = Time.time - getInstance().bannerRefreshTime;
 
         if (nowTime >= 60f)
         {
             Debug.Log("AD BANNER REFRESH");
             PluginManager.getInstance().refreshBanner();
 
-            getInstance().bannerRefreshTime = nowTime;
+            getInstance().bannerRefreshTime = Time.time;
         }
     }
 }

@@ -284,6 +284,7 @@ public class SaveData  {
                     GameData.getInstance().playData.selectedStageLevel = (GameData.MODE_STAGE_ID)bestStage;
 
                     GameData.getInstance().onOffDic[GameData.ONOFF_ID.IS_UPDATE_STAGE_LEVEL2] = true;
+                    getInstance().setData(SaveData.SAVE_DATA.BEST_STAGE, GameData.getInstance().playData.bestStage.ToString());
                     getInstance().setData(SaveData.SAVE_DATA.SELECTED_STAGE_LEVEL, Convert.ToInt32(GameData.getInstance().playData.selectedStageLevel) + "");
                     getInstance().setData(SaveData.SAVE_DATA.ONOFF, getInstance().getDictionaryToString(GameData.getInstance().onOffDic));
 

@@ -2424,8 +2424,9 @@ public class MainGame : MonoBehaviour , IMainGame {
 	private void _checkGetCoinBonus()
 	{
 		for (int i = 0; i < _bonusCoinList.Count; ++i) {
-			if (_bonusCoinList[i].posY == _heroIndex && _bonusCoinList[i].posX == _bonusInfo.heroPosX) {
+			if (_bonusCoinList[i].posY == _heroIndex && _bonusCoinList[i].posX == _bonusInfo.heroPosX && _bonusCoinList[i].count > 0) {
 				int count = _bonusCoinList[i].count;
+				_bonusCoinList[i].count = 0;
 				if(count == 5){
 					_bonusCoinList[i].obj.GetComponent<CoinObjectManager>().playFastGetAnimation(true);
 				}else{
@@ -3039,7 +3040,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 			}
 
 
-			if(!_checkGetTrain()){
+			if(_trapInfo.isOn || !_checkGetTrain()){
 				_moveZombies();
 			}
 		}

@@ -235,13 +235,12 @@ public class HeroManager : MonoBehaviour
         {
             _trainDash.SetActive(true);
             _dashType = dashType;
+            playStartDashSound();
         }
         else
         {
             _trainDash.SetActive(false);
         }
-
-        playStartDashSound();
     }
 
  
@@ -348,6 +347,7 @@ public class HeroManager : MonoBehaviour
         else if ((_speedLevel == 1) && (speed <= 0.177f))
         {
             _speedLevel = 2;
+            _nowHeroWay = null;
         }
     }
 

@@ -68,7 +68,8 @@ public class ObjectPoolManager
         int count = _objectPoolDic[type].Count;
         int index = _objectIndexDic[type];
         
-        for(int i = index; i < count; i++) {
+        for(int n = 0; n < count; n++) {
+            int i = (index + n) % count;
             if(!_objectPoolDic[type][i].GetComponent<MemoryPoolObject>().isUse) {
                 if(i == count-1) {
                     _objectIndexDic[type] = 0;
@@ -90,5 +91,6 @@ public class ObjectPoolManager
             GameData.getInstance().getMainGame().destoryObject(_objectPoolDic[type][i]);
             _objectPoolDic[type].RemoveAt(i);      
         }
+        _objectIndexDic[type] = 0;
     }
 }

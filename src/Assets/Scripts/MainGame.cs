@@ -4594,7 +4594,7 @@ public class MainGame : MonoBehaviour , IMainGame {
 				if (_blockList [_heroIndex].cornerType != null) {
 					_moveHero (_getHeroWay (_blockWayList [_heroIndex + 1]), 0,false);
 				} else {
-					_heroWay = (GameData.HERO_WAY)_getHeroWay (_blockWayList [_heroIndex + 1]);
+					_heroWay = _getHeroWay (_blockWayList [_heroIndex + 1]);
 					
 					_moveHero (false, false);
 				}

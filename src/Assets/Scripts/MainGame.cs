@@ -480,9 +480,9 @@ public class MainGame : MonoBehaviour , IMainGame {
 		{
 			try
 			{
-				Dictionary<string, object> responseData = MiniJson.Deserialize(result.RawResult) as Dictionary<string, object>;
+				Dictionary<string, object> responseData = Facebook.MiniJSON.Json.Deserialize(result.RawResult) as Dictionary<string, object>;
 				string extrasString = (string)responseData["extras"];
-				Dictionary<string, object> extrasData = MiniJson.Deserialize(extrasString) as Dictionary<string, object>;
+				Dictionary<string, object> extrasData = Facebook.MiniJSON.Json.Deserialize(extrasString) as Dictionary<string, object>;
 				string url = (string)extrasData["com.facebook.platform.APPLINK_NATIVE_URL"];
 
 				IgaworksUnityAOS.IgaworksUnityPluginAOS.Common.setReferralUrlForFacebook(url);

@@ -1,10 +1,12 @@
-// Replacement for MiniJson, an outside library no registry serves here: written from the game's call,
+// Stand-in for Facebook.MiniJSON.Json, the Facebook SDK's JSON reader: written from the game's call,
 // it hands on to Newtonsoft.Json and gives back Dictionary<string, object>, List<object>, string, long,
 // double, bool or null.
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
-public static class MiniJson
+namespace Facebook.MiniJSON;
+
+public static class Json
 {
 	public static object Deserialize(string json)
 	{

@@ -104,19 +104,19 @@ public class AttendPopupManager : MonoBehaviour {
 
     private void _setMaxRewardSprite()
     {
-        string nameText = string.Empty;
-        string nameText2 = string.Empty;
+        string mapNameText = string.Empty;
+        string trainNameText = string.Empty;
         var trainID = this._getTrainAttandReward();
         var mapID = this._getMapAttendReward();
 
-        nameText = GameData.getInstance().mapInfoDic[mapID.ToString()].getNameText();
-        nameText2 = GameData.getInstance().trainInfoDic[trainID.ToString()].getNameText();
+        mapNameText = GameData.getInstance().mapInfoDic[mapID.ToString()].getNameText();
+        trainNameText = GameData.getInstance().trainInfoDic[trainID.ToString()].getNameText();
 
         this.mapIcon.spriteName = "ui_main_attendance_" + mapID.ToString();
         this.trainIcon.spriteName = "ui_main_attendance_" + trainID.ToString();
 
-        this.mapNameLabel.text = nameText;
-        this.trainNameLabel.text = nameText2;
+        this.mapNameLabel.text = mapNameText;
+        this.trainNameLabel.text = trainNameText;
     }
 
     private bool _checkAllClearAttend()
@@ -160,7 +160,7 @@ public class AttendPopupManager : MonoBehaviour {
             return ;
         }
 
-        int num = 0;
+        int gridIndex = 0;
         this._attendCount = GameData.getInstance().playData.attendCount;
         for (int i = 0; i < this.rewardList.Count-1; i++)
         {
@@ -177,7 +177,7 @@ public class AttendPopupManager : MonoBehaviour {
                 {
                     this.mapOn.SetActive(true);
                 }
-                num += 2;
+                gridIndex += 2;
             }
             else if (i == this.MAX_ATTEND_DATE-1 )
             {
@@ -192,10 +192,10 @@ public class AttendPopupManager : MonoBehaviour {
                 GameObject cell = GameObject.Instantiate(this.cellPrefab) as GameObject;
                 cell.transform.parent = this.attendPopup.transform;
                 cell.transform.localScale = new Vector3(1f,1f,1f);
-                cell.transform.localPosition = new Vector3(-58f + (num%4 * 32f), (71f - num/4 * 38f) ,0f);
+                cell.transform.localPosition = new Vector3(-58f + (gridIndex%4 * 32f), (71f - gridIndex/4 * 38f) ,0f);
                 cell.GetComponent<AttendCellManager>().updateAttendCell(this.rewardList[i].type, i, isCheck, this.rewardList[i].count);
                 this._attendCellList.Add(cell);
-                num++;
+                gridIndex++;
             }
         }
 
@@ -269,7 +269,7 @@ public class AttendPopupManager : MonoBehaviour {
     {
         this.attendCheckAnimation.SetActive(false);
 
-        int num = this._attendCount;
+        int cellIndex = this._attendCount;
         if (GameData.getInstance().playData.attendCount == 6 )
         {
             this.mapOff.SetActive(false);
@@ -284,9 +284,9 @@ public class AttendPopupManager : MonoBehaviour {
         }
         else
         {
-            this._attendCellList[num].GetComponent<AttendCellManager>().on.SetActive(false);
-            this._attendCellList[num].GetComponent<AttendCellManager>().off.SetActive(true);
-            this._attendCellList[num].GetComponent<AttendCellManager>().check.SetActive(true);
+            this._attendCellList[cellIndex].GetComponent<AttendCellManager>().on.SetActive(false);
+            this._attendCellList[cellIndex].GetComponent<AttendCellManager>().off.SetActive(true);
+            this._attendCellList[cellIndex].GetComponent<AttendCellManager>().check.SetActive(true);
         }
 
         this.getButton.SetActive(false);

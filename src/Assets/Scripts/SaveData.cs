@@ -360,8 +360,7 @@ public class SaveData  {
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             MemoryStream mStream = new MemoryStream(Convert.FromBase64String(data));
-            Dictionary<string, string> saveTrainStateResult = (Dictionary<string, string>)binaryFormatter.Deserialize(mStream);
-            return saveTrainStateResult;
+            return (Dictionary<string, string>)binaryFormatter.Deserialize(mStream);
         }
 
         return new Dictionary<string, string>();

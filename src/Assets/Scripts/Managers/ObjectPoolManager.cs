@@ -51,17 +51,17 @@ public class ObjectPoolManager
         _objectPoolDic[type].Add(obj);
     }
     
-    public void resetObjectList(OBJECT_TYPE obj) {
-        for(int i = 0; i < _objectPoolDic[obj].Count; i++) {
-            if(_objectPoolDic[obj][i].GetComponent<MemoryPoolObject>().isUse) {
-                _objectPoolDic[obj][i].GetComponent<MemoryPoolObject>().setUse(false);
+    public void resetObjectList(OBJECT_TYPE type) {
+        for(int i = 0; i < _objectPoolDic[type].Count; i++) {
+            if(_objectPoolDic[type][i].GetComponent<MemoryPoolObject>().isUse) {
+                _objectPoolDic[type][i].GetComponent<MemoryPoolObject>().setUse(false);
             }
         }
-        _objectIndexDic[obj] = 0;
+        _objectIndexDic[type] = 0;
     }
     
-    public List<GameObject> getObjectList(OBJECT_TYPE obj) {
-        return _objectPoolDic[obj];
+    public List<GameObject> getObjectList(OBJECT_TYPE type) {
+        return _objectPoolDic[type];
     }
     
     public GameObject getObject(OBJECT_TYPE type) {

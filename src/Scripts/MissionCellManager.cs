@@ -127,25 +127,25 @@ public class MissionCellManager : MonoBehaviour {
 
 		if (missionType == GameData.MISSION_TYPE.TRAIN_BEST) 
 		{
-			GameData.TRAIN_ID trainID = (GameData.TRAIN_ID)Convert.ToInt32 (missionInfo.condition);
+			GameData.TRAIN_ID trainID = (GameData.TRAIN_ID)missionInfo.condition;
 			icon.spriteName = "ui_character_icon_" + trainID.ToString ();
 			missionString = LanguageManager.getInstance().getMissionCharacterBest(trainID, missionInfo.conditionCount);
 		} 
 		else if (missionType == GameData.MISSION_TYPE.TRAIN_TOTAL) 
 		{
-			GameData.TRAIN_ID trainID = (GameData.TRAIN_ID)Convert.ToInt32 (missionInfo.condition);
+			GameData.TRAIN_ID trainID = (GameData.TRAIN_ID)missionInfo.condition;
 			icon.spriteName = "ui_character_icon_" + trainID.ToString ();
 			missionString = LanguageManager.getInstance().getMissionCharacterTotal(trainID, missionInfo.conditionCount);
 		} 
 		else if (missionType == GameData.MISSION_TYPE.MAP_TOTAL) 
 		{
-			GameData.MAP_ID mapID = (GameData.MAP_ID)Convert.ToInt32 (missionInfo.condition);
+			GameData.MAP_ID mapID = (GameData.MAP_ID)missionInfo.condition;
 			icon.spriteName = "ui_background_icon_" + mapID.ToString ();
 			missionString = LanguageManager.getInstance().getMissionMapTotal(mapID, missionInfo.conditionCount);
 		} 
 		else if (missionType == GameData.MISSION_TYPE.MEDAL_TOTAL) 
 		{
-			GameData.MEDAL_TYPE medalType = (GameData.MEDAL_TYPE)Convert.ToInt32 (missionInfo.condition);
+			GameData.MEDAL_TYPE medalType = (GameData.MEDAL_TYPE)missionInfo.condition;
 			icon.spriteName = "ui_medal_icon_" + medalType.ToString ();
 			missionString = LanguageManager.getInstance().getMissionGetMedal(medalType, missionInfo.conditionCount);
 		} 

@@ -50,8 +50,8 @@ public class MapSymbolManager : MonoBehaviour
         if(_mapID == GameData.MAP_ID.max) {
             ingName = "ui_background_map_coming";
         } else {
-            GameData.MapData mapData = GameData.getInstance().getMapData((GameData.MAP_ID)_mapID);
-            GameData.MapInfo mapInfo = GameData.getInstance().mapInfoDic[((GameData.MAP_ID)_mapID).ToString()];
+            GameData.MapData mapData = GameData.getInstance().getMapData(_mapID);
+            GameData.MapInfo mapInfo = GameData.getInstance().mapInfoDic[_mapID.ToString()];
             
             if(mapData.isGet) {
                 ingName = "ui_background_map_" + mapID.ToString();

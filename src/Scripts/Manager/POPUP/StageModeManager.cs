@@ -122,7 +122,7 @@ public class StageModeManager : MonoBehaviour
 			{
 				int getStar = GameData.getInstance().stageModeLevelDic[(GameData.MODE_STAGE_ID)i];
 				bool isLock = false;
-				if( i != 0 && i > Convert.ToInt32(getStageLevel))
+				if( i != 0 && i > getStageLevel)
 				{
 					isLock = true;
 				}

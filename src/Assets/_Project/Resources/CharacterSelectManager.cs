@@ -416,7 +416,7 @@ public class CharacterSelectManager : MonoBehaviour
 
     private bool _isActiveCharacter(int sequence)
     {
-        System.Nullable<GameData.TRAIN_ID> trainID = getTrainID(sequence);
+        GameData.TRAIN_ID? trainID = getTrainID(sequence);
         if (trainID == null)
         {
             return false;
@@ -424,7 +424,7 @@ public class CharacterSelectManager : MonoBehaviour
         return GameData.getInstance().trainInfoDic[trainID.ToString()].isActive;
     }
 
-    public System.Nullable<GameData.TRAIN_ID> getTrainID(int sequence)
+    public GameData.TRAIN_ID? getTrainID(int sequence)
     {
         foreach (KeyValuePair<string, GameData.TrainInfo> item in GameData.getInstance().trainInfoDic)
         {

@@ -163,8 +163,8 @@ public class CollectionCellManager : MonoBehaviour
                 
                 tailObjList[index].tailID = tailID;
                 
-                string tailLockName = "tail_" + item.Key + "_left";
-                tailObjList[index].aniName = tailLockName;
+                string tailAniName = "tail_" + item.Key + "_left";
+                tailObjList[index].aniName = tailAniName;
                 
                 if(GameData.getInstance().getTailData(tailID).isActive) {
                     tailObjList[index].isLock = false;

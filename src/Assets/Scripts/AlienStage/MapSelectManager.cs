@@ -134,13 +134,13 @@ public class MapSelectManager : MonoBehaviour
     }
 
     private bool _isActiveMap(int sequence) {
-        GameData.MAP_ID? _mapID = getMapID(sequence);
+        GameData.MAP_ID? mapID = getMapID(sequence);
 
-        if(_mapID == null) {
+        if(mapID == null) {
             return false;
         }
 
-        return GameData.getInstance().mapInfoDic[_mapID.ToString()].isActive;
+        return GameData.getInstance().mapInfoDic[mapID.ToString()].isActive;
     }
 
     public GameData.MAP_ID? getMapID(int sequence) {

@@ -46,9 +46,9 @@ public class ShopCellManager : MonoBehaviour
 		else
 		{
 			int reaminSecond = 5 - second;
-			string time2 = "0:00:0" + reaminSecond.ToString();
+			string timeText = "0:00:0" + reaminSecond.ToString();
 			
-			timeLabel.text = time2;
+			timeLabel.text = timeText;
 		}
 	}
 

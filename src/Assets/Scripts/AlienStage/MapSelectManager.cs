@@ -159,7 +159,7 @@ public class MapSelectManager : MonoBehaviour
             _mapSequence--;
             
             if(_mapSequence < 1) {
-                _mapSequence = 13;
+                _mapSequence = System.Convert.ToInt32(GameData.MAP_ID.max);
             }
         }
         GameData.MAP_ID mapID = (GameData.MAP_ID)getMapID(_mapSequence);

@@ -405,7 +405,7 @@ public class CharacterSelectManager : MonoBehaviour
             _trainSequence--;
             if (_trainSequence < 1)
             {
-                _trainSequence = 24;
+                _trainSequence = System.Convert.ToInt32(GameData.TRAIN_ID.max);
             }
         }
         _isActiveTailLockSelect = false;
@@ -442,7 +442,7 @@ public class CharacterSelectManager : MonoBehaviour
         while (!_isActiveCharacter(_trainSequence))
         {
             _trainSequence++;
-            if (_trainSequence > 24)
+            if (_trainSequence > System.Convert.ToInt32(GameData.TRAIN_ID.max))
             {
                 _trainSequence = 1;
             }

@@ -111,7 +111,7 @@ public class UnlockPopupManager : MonoBehaviour
                 description = LanguageManager.getInstance().getStageModeStar(trainInfo.condition);
             }
             this.nameLabel.text = GameData.getInstance().trainInfoDic[trainID.ToString()].getNameText();
-            this.descriptionLabel.text = description.ToString();
+            this.descriptionLabel.text = description;
 
         }
         else if (unlockType == GameData.UNLOCK_TYPE.TAIL)
@@ -130,7 +130,7 @@ public class UnlockPopupManager : MonoBehaviour
             string description = string.Empty;
             description = LanguageManager.getInstance().getTailUnlock(GameData.getInstance().trainInfoDic[tailinfo.trainID.ToString()].getNameText(), tailinfo.unlockLevel);
             this.nameLabel.text = GameData.getInstance().tailInfoDic[tailID.ToString()].getNameText(); ;
-            this.descriptionLabel.text = description.ToString();
+            this.descriptionLabel.text = description;
         }
         else if (unlockType == GameData.UNLOCK_TYPE.MAP)
         {

@@ -31,9 +31,9 @@ public class PluginManager
 		#endif
 	}
 
-	public void sendFirebase(string category, string label, string action) {
+	public void sendFirebase(string category, string action, string label) {
 		#if UNITY_ANDROID
-		AndroidPluginManager.GetInstance ().callSendFirebase (category, label, action);
+		AndroidPluginManager.GetInstance ().callSendFirebase (category, action, label);
 		#endif
 	}
 

@@ -477,12 +477,12 @@ public class GPGSManager : RealTimeMultiplayerListener
         string reqType = Convert.ToInt32(PVP_REQUEST_TYPE.SEND).ToString();
         string type = Convert.ToInt32(GPGSManager.PVP_STATE.PLAY_GAME).ToString();
         string _score = score.ToString();
-        string _isDrop = _state.ToString();
+        string stateText = _state.ToString();
 
         data["reqtype"] = reqType;
         data["type"] = type;
         data["score"] = _score;
-        data["state"] = _isDrop;
+        data["state"] = stateText;
 
         sendMessage(data.ToJson());
     }
@@ -935,7 +935,7 @@ public class GPGSManager : RealTimeMultiplayerListener
         return (GameData.MODE_STAGE_ID)stageLevel;
     }
 
-    public float getPvpStageSpeed(PVP_LEVEL pvpLevel, int playCount)
+    public float getPvpStageSpeed(PVP_LEVEL pvpLevel, int speedLevel)
     {
         List<float> speedList;
         float stageSpeed = 0.0f;
@@ -951,13 +951,13 @@ public class GPGSManager : RealTimeMultiplayerListener
         if (pvpLevel == PVP_LEVEL.EASY)
         {
             speedList = new List<float> { 0.303f, 0.293f, 0.283f, 0.253f, 0.236f, 0.22f, 0.206f, 0.198f, 0.19f, 0.187f, 0.185f, 0.183f };
-            if (playCount < speedList.Count)
+            if (speedLevel < speedList.Count)
             {
-                stageSpeed = speedList[playCount];
+                stageSpeed = speedList[speedLevel];
             }
             else
             {
-                stageSpeed = speedList[speedList.Count - 1] - (playCount - (speedList.Count - 1)) * 0.002f;
+                stageSpeed = speedList[speedList.Count - 1] - (speedLevel - (speedList.Count - 1)) * 0.002f;
             }
         }
         /***
@@ -968,13 +968,13 @@ public class GPGSManager : RealTimeMultiplayerListener
         else if (pvpLevel == PVP_LEVEL.NORMAL)
         {
             speedList = new List<float> { 0.253f, 0.228f, 0.206f, 0.198f, 0.19f, 0.186f, 0.182f, 0.178f, 0.174f, 0.17f, 0.168f, 0.166f };
-            if (playCount < speedList.Count)
+            if (speedLevel < speedList.Count)
             {
-                stageSpeed = speedList[playCount];
+                stageSpeed = speedList[speedLevel];
             }
             else
             {
-                stageSpeed = speedList[speedList.Count - 1] - (playCount - (speedList.Count - 1)) * 0.002f;
+                stageSpeed = speedList[speedList.Count - 1] - (speedLevel - (speedList.Count - 1)) * 0.002f;
             }
 
         }
@@ -986,13 +986,13 @@ public class GPGSManager : RealTimeMultiplayerListener
         else
         {
             speedList = new List<float> { 0.187f, 0.183f, 0.179f, 0.175f, 0.171f, 0.167f, 0.163f, 0.159f, 0.155f, 0.151f };
-            if (playCount < speedList.Count)
+            if (speedLevel < speedList.Count)
             {
-                stageSpeed = speedList[playCount];
+                stageSpeed = speedList[speedLevel];
             }
             else
             {
-                stageSpeed = speedList[speedList.Count - 1] - (playCount - (speedList.Count - 1)) * 0.002f;
+                stageSpeed = speedList[speedList.Count - 1] - (speedLevel - (speedList.Count - 1)) * 0.002f;
             }
         }
 

@@ -214,11 +214,10 @@ public class GPGSManager : RealTimeMultiplayerListener
         }
 
 
-        uint number = roomNumber;
         uint minopponents = 1;
         uint maxopponents = 1;
 
-        PlayGamesPlatform.Instance.RealTime.CreateQuickGame(minopponents, maxopponents, number, this);
+        PlayGamesPlatform.Instance.RealTime.CreateQuickGame(minopponents, maxopponents, roomNumber, this);
 
     }
 

@@ -217,7 +217,7 @@ public class PvpPopupManager : MonoBehaviour
 
     public void onSelectPvpTierPopupButton()
     {
-        GameObject pvpTierPopup = (GameObject)Instantiate(pvpTierPopupPrefab);
+        GameObject pvpTierPopup = Instantiate(pvpTierPopupPrefab);
         pvpTierPopup.transform.parent = transform;
         pvpTierPopup.transform.localPosition = new Vector3(0, 0, 0);
         pvpTierPopup.transform.localScale = new Vector3(1, 1, 1);

@@ -65,7 +65,7 @@ public class AndroidPluginManager : MonoBehaviour {
 	
 	public void callMessageBox(string message) {
 
-		LanguageManager.LANGUAGE_TYPE menu = LanguageManager.getInstance ().languageType;
+		LanguageManager.LANGUAGE_TYPE languageType = LanguageManager.getInstance ().languageType;
 		
 		_activity.Call ("unityCallShowMessageBox", message);
 	}
